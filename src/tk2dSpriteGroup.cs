@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using DG.Tweening;
 
 /// <summary>
 /// A set of sprites that are faded or tinted together.

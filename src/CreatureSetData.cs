@@ -1,0 +1,8 @@
+using System;
+
+/// <summary>
+/// A saved creature set.
+/// </summary>
+[Serializable]
+public class CreatureSetData {
+}

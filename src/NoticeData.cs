@@ -1,0 +1,8 @@
+using System;
+
+/// <summary>
+/// A saved notice.
+/// </summary>
+[Serializable]
+public class NoticeData {
+}

@@ -1,0 +1,71 @@
+// Stand-in for the Unity engine's built-in components the game uses (Animator, ParticleSystem,
+// AudioSource) and its attributes, written from the game's calls. There is no renderer or sound
+// device: these keep the state the game and the host can read.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+
+  /// <summary>Plays animation states by name; remembers the state it was told to play.</summary>
+  public class Animator : Behaviour {
+    public string currentState { get; private set; }
+    public void Play(string stateName) { currentState = stateName; }
+  }
+
+  public enum ParticleSystemStopBehavior { StopEmittingAndClear, StopEmitting }
+
+  /// <summary>A particle emitter: emits while playing, from activation when playOnAwake is set; after
+  /// Stop the particles already out live on for startLifetime seconds, unless they are cleared.</summary>
+  public class ParticleSystem : Component {
+    public bool playOnAwake = true;
+    public float startLifetime = 1f;
+    bool playing;
+    float stopTime;
+
+    public bool isEmitting { get; private set; }
+    public bool isPlaying { get { return playing && (isEmitting || Time.time < stopTime + startLifetime); } }
+
+    public void Play() { playing = true; isEmitting = true; }
+
+    public void Stop(bool withChildren = true, ParticleSystemStopBehavior stopBehavior = ParticleSystemStopBehavior.StopEmitting) {
+      if (!isEmitting) return;
+      isEmitting = false;
+      stopTime = Time.time;
+      if (stopBehavior == ParticleSystemStopBehavior.StopEmittingAndClear) playing = false;
+    }
+  }
+
+  /// <summary>A sound asset, known by name.</summary>
+  public class AudioClip : Object {
+    public AudioClip(string name) { this.name = name; }
+  }
+
+  /// <summary>The sound device: it records the name of every clip played, in order.</summary>
+  public class AudioSource : Behaviour {
+    public static readonly List<string> Played = new List<string>();
+    public void PlayOneShot(AudioClip clip) { Played.Add(clip.name); }
+  }
+
+  [AttributeUsage(AttributeTargets.Field)]
+  public sealed class SerializeField : Attribute { }
+
+  [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+  public sealed class HeaderAttribute : Attribute {
+    public readonly string header;
+    public HeaderAttribute(string header) { this.header = header; }
+  }
+
+  [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+  public sealed class SpaceAttribute : Attribute {
+    public readonly float height;
+    public SpaceAttribute(float height) { this.height = height; }
+  }
+}
+
+namespace UnityEngine.Serialization {
+  [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+  public sealed class FormerlySerializedAsAttribute : Attribute {
+    public readonly string oldName;
+    public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
+  }
+}
