@@ -63,4 +63,18 @@ public static class tk2dExtensions {
     textMesh.text = text;
     textMesh.Commit();
   }
+
+  /// <summary>
+  /// Sets the localised text of key in sheet.
+  /// </summary>
+  public static void SetLanguageText(this tk2dTextMesh textMesh, string key, string sheet) {
+    textMesh.SetText(Language.Get(key, sheet));
+  }
+
+  /// <summary>
+  /// Sets the localised format text of key in sheet, filled with args.
+  /// </summary>
+  public static void SetLanguageFormatText(this tk2dTextMesh textMesh, string key, string sheet, params object[] args) {
+    textMesh.SetText(string.Format(Language.Get(key, sheet), args));
+  }
 }

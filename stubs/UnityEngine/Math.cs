@@ -126,6 +126,7 @@ namespace UnityEngine {
     public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
     public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
     public static float Abs(float f) { return Math.Abs(f); }
+    public static float Sign(float f) { return f >= 0 ? 1 : -1; }
     public static float Min(float a, float b) { return Math.Min(a, b); }
     public static float Max(float a, float b) { return Math.Max(a, b); }
     public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
