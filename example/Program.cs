@@ -36,7 +36,6 @@ public static class Program {
           Console.Error.WriteLine("unknown step: " + step);
           return 2;
       }
-      Engine.Step(FrameTime);
       Host.Report();
     }
     return 0;

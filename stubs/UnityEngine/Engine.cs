@@ -96,7 +96,7 @@ namespace UnityEngine {
     static void Fill(Component component, int depth) {
       for (Type type = component.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType) {
         foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-          bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized;
+          bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false);
           if (!serialized || !typeof(Object).IsAssignableFrom(f.FieldType) || !ReferenceEquals(f.GetValue(component), null)) continue;
           if (f.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(f.FieldType)) continue;
           Component child = Build(f.FieldType, f.Name, component.transform, depth + 1);

@@ -133,6 +133,14 @@ namespace UnityEngine {
     public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
     public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
     public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+
+    /// <summary>The shortest difference between two angles in degrees, -180..180.</summary>
+    public static float DeltaAngle(float current, float target) {
+      float delta = (target - current) % 360f;
+      if (delta > 180f) delta -= 360f;
+      if (delta < -180f) delta += 360f;
+      return delta;
+    }
   }
 
   /// <summary>The engine's random numbers; InitState makes a run repeatable.</summary>

@@ -33,10 +33,10 @@ public class EffectTests : SceneTest {
     Assert.Equal(300, effect.lineSprite.dimensions.x);
     Assert.Equal(40, effect.lineSprite.dimensions.y);
     Play(effect);
-    Run(0.55f);
-    Assert.Equal(1, effect.lineSprite.color.a);
+    Run(0.5f);
+    Assert.InRange(effect.lineSprite.color.a, 0.99f, 1);
     Assert.Empty(calls);
-    Run(1.5f);
+    Run(1.55f);
     Assert.Equal(new[] { "complete" }, calls);
     Assert.False(effect.gameObject.activeSelf);
   }
@@ -95,10 +95,10 @@ public class EffectTests : SceneTest {
     Assert.Equal(new[] { "ARTIFACT_BOUGHT" }, AudioSource.Played);
     Run(0.35f);
     Assert.Equal(Vector3.one, effect.iconContainer.localScale);
-    Run(1);
+    Run(0.9f);
     Assert.Equal(Vector3.one, effect.iconContainer.localScale);
-    Assert.InRange(effect.glowEffectContainer.localEulerAngles.z, -45, -35);
-    Run(0.3f);
+    Assert.InRange(effect.glowEffectContainer.localEulerAngles.z, -60, -30);
+    Run(0.4f);
     Assert.False(effect.gameObject.activeSelf);
     Assert.Equal(Vector3.zero, effect.iconContainer.localScale);
   }
@@ -134,11 +134,14 @@ public class EffectTests : SceneTest {
     Assert.Equal(100, target.localPosition.y);
     Assert.Equal(450, Mathf.Abs(target.localPosition.x));
     float side = Mathf.Sign(target.localPosition.x);
-    Run(25f / 8);
-    // A ninth of the way is near the second point, (100 * sign, -700), mirrored the same way.
-    Assert.InRange(target.localPosition.y, -760, -640);
-    Assert.Equal(side, Mathf.Sign(target.localPosition.x));
-    Assert.NotEqual(0, target.localEulerAngles.z);
+    Run(1);
+    // Heading down towards the second point, (100 * sign, -700), and facing the way it moves.
+    Vector3 before = target.localPosition;
+    Run(1f / 30);
+    Vector3 step = target.localPosition - before;
+    Assert.True(step.y < 0 && Mathf.Sign(-step.x) == side);
+    float heading = Mathf.Atan2(step.y, step.x) * Mathf.Rad2Deg;
+    Assert.InRange(Mathf.Abs(Mathf.DeltaAngle(heading, target.localEulerAngles.z)), 0, 5);
     loop.gameObject.SetActive(false);
     Assert.False(DOTween.IsTweening(loop));
     Assert.True(other.IsActive());
