@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Services;
 using UnityEngine;
 
 /// <summary>
 /// What the host does with the scene: clicks, the scene print, and what the stand-ins received.
 /// </summary>
 public static class Host {
-  static int soundsReported;
+  static int soundsReported, sharesReported;
 
   /// <summary>
   /// Clicks the active UI item of the object named name, or the Nth one for name#N.
@@ -68,6 +69,9 @@ public static class Host {
   public static void Report() {
     for (; soundsReported < AudioSource.Played.Count; soundsReported++) {
       Console.WriteLine("  sound: " + AudioSource.Played[soundsReported]);
+    }
+    for (; sharesReported < Facebook.Shares.Count; sharesReported++) {
+      Console.WriteLine("  facebook share: " + Facebook.Shares[sharesReported]);
     }
   }
 

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using Services;
 using UnityEngine;
 
 /// <summary>
@@ -14,6 +16,25 @@ public static partial class Scene {
   /// </summary>
   public static void Start(Dictionary<string, string> options) {
     BuildEffects();
+    BuildPopUps();
+    StartGame(options);
+  }
+
+  /// <summary>
+  /// --save FILE: a copy of FILE in a fresh temp folder becomes the device's save, so a run never
+  /// writes over FILE. --server FILE: the server's data. Then the game starts.
+  /// </summary>
+  static void StartGame(Dictionary<string, string> options) {
+    string path;
+    if (options.TryGetValue("--save", out path)) {
+      string folder = Path.Combine(Path.GetTempPath(), "game-run-" + Guid.NewGuid().ToString("N"));
+      Directory.CreateDirectory(folder);
+      File.Copy(path, Path.Combine(folder, SaveGameSystem.FileName));
+      Application.persistentDataPath = folder;
+    }
+    if (options.TryGetValue("--server", out path)) GameServer.Load(path);
+    MonoSingleton<AudioManager>.Instance.name = "AudioManager";
+    MonoSingleton<GameManager>.Instance.name = "GameManager";
   }
 
   /// <summary>
@@ -31,7 +52,22 @@ public static partial class Scene {
     effect.PlayEffect(() => Console.WriteLine("  " + name + ": complete"), () => Console.WriteLine("  " + name + ": trigger"));
   }
 
+  /// <summary>
+  /// Shows a pop-up through the pop-up manager by its PopUpType value, or by its class name where it
+  /// has no PopUpType, as the game's button for it does.
+  /// </summary>
   public static void Show(string name) {
+    PopUp popUp;
+    if (Enum.IsDefined(typeof(PopUpManager.PopUpType), name)) {
+      var type = (PopUpManager.PopUpType)Enum.Parse(typeof(PopUpManager.PopUpType), name);
+      if (MonoSingleton<PopUpManager>.Instance.GetPopUp(type) != null) {
+        MonoSingleton<PopUpManager>.Instance.ShowPopUp(type, false, false);
+        return;
+      }
+    } else if (popUps.TryGetValue(name, out popUp)) {
+      popUp.ShowPopUpWithEffect();
+      return;
+    }
     Console.WriteLine("  no pop-up " + name);
   }
 

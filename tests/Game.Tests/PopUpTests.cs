@@ -1,0 +1,109 @@
+using System.Collections;
+using System.Linq;
+using System.Reflection;
+using Services;
+using UnityEngine;
+using Xunit;
+
+public class PopUpTests : SceneTest {
+  bool closed;
+
+  static string[] Texts(PopUp popUp) {
+    return popUp.GetType().GetFields().Where(f => f.FieldType == typeof(tk2dTextMesh))
+      .Select(f => ((tk2dTextMesh)f.GetValue(popUp)).text).ToArray();
+  }
+
+  static void Click(SpriteButton button) {
+    button.GetComponent<tk2dUIItem>().SimulateClick();
+  }
+
+  IEnumerator WaitClosed(PopUp popUp) {
+    yield return popUp.WaitUntilStateClosed();
+    closed = true;
+  }
+
+  [Fact]
+  public void StatisticsPopUpShowsTheSaveSharesItAndReadsItAgainAtEachShow() {
+    GameStartTests.StartGame(GameStartTests.Save);
+    Run(10.5f);
+    var popUp = Engine.Build<StatisticsPopUp>("StatisticsPopUp");
+    popUp.ShowPopUpWithEffect();
+    Run(0.4f);
+    Assert.Equal(new[] { "18", "25%", "10%", "15%", "20%", "2:30:10", "50%", "1.23M", "98.77K", "4.32K", "210", "1.5K",
+      "1,234m", "3", "2/4", "1/2", "0/3", "12", "1:00:10", "45", "67" }, Texts(popUp));
+    Click(popUp.facebookShareButton);
+    Assert.Equal(new[] { "I reached 1,234m, collected 1.23M gold and went through 3 ecdyses!" }, Facebook.Shares);
+
+    Click(popUp.closeButton);
+    Assert.False(popUp.gameObject.activeSelf);
+    StatisticsManager.Instance.UpdateStatistic(StatisticsManager.AllTimeStatisticsType.AccumulatedGold, 1000000);
+    SaveGameSystem.Instance.Data.Player.PrestigeCount = 0;
+    popUp.ShowPopUpWithEffect();
+    Run(0.4f);
+    Assert.Equal("2.23M", popUp.totalGoldText.text);
+    Assert.Equal("-", popUp.timeSinceLastEcdysisText.text);
+    Click(popUp.facebookShareButton);
+    Assert.Equal(2, Facebook.Shares.Count);
+  }
+
+  [Fact]
+  public void ShowWithEffectScalesInThenOpensAndEnablesTheButtonsAfterTheDelay() {
+    var popUp = Engine.Build<PopUp>("popUp");
+    typeof(PopUp).GetField("delayButtonsEnabling", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(popUp, true);
+    typeof(PopUp).GetField("delayDuration", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(popUp, 1f);
+    int shown = 0;
+    popUp.OnPopUpShown += () => shown++;
+    AudioManager.Instance.name = "AudioManager";
+    popUp.ShowPopUpWithEffect();
+    Assert.Equal(new[] { "POPUP_SHOW" }, AudioSource.Played);
+    Run(0.15f);
+    Assert.InRange(popUp.transform.localScale.x, 0.01f, 0.99f);
+    Assert.Equal(0, shown);
+    Run(0.2f);
+    Assert.Equal(Vector3.one, popUp.transform.localScale);
+    Assert.Equal(1, shown);
+    Click(popUp.closeButton);
+    Assert.True(popUp.gameObject.activeSelf);
+    Run(1);
+    Click(popUp.closeButton);
+    Assert.False(popUp.gameObject.activeSelf);
+  }
+
+  [Fact]
+  public void ManagerStacksPopUpsAndBringsTheOneBeneathBack() {
+    var manager = Engine.Build<PopUpManager>("PopUpManager");
+    manager.popUps = new PopUp[9];
+    var tournament = manager.popUps[(int)PopUpManager.PopUpType.TOURNAMENT] = Engine.Build<PopUp>("TOURNAMENT");
+    var confirm = manager.popUps[(int)PopUpManager.PopUpType.TOURNAMENT_LEAVE_CONFIRM] = Engine.Build<OptionPopUp>("CONFIRM");
+    Assert.Same(tournament, PopUpManager.Instance.ShowPopUp(PopUpManager.PopUpType.TOURNAMENT));
+    manager.StartCoroutine(WaitClosed(tournament));
+    Assert.Same(confirm, PopUpManager.Instance.ShowPopUp(PopUpManager.PopUpType.TOURNAMENT_LEAVE_CONFIRM, false, false));
+    Assert.False(tournament.gameObject.activeSelf);
+    Click(((OptionPopUp)confirm).noButton);
+    Assert.False(confirm.gameObject.activeSelf);
+    Assert.True(tournament.gameObject.activeSelf);
+    Run(0.1f);
+    Assert.False(closed);
+    PopUpManager.Instance.HidePopUp(PopUpManager.PopUpType.TOURNAMENT);
+    Run(0.1f);
+    Assert.True(closed);
+    Assert.Same(tournament, PopUpManager.Instance.GetPopUp(PopUpManager.PopUpType.TOURNAMENT));
+  }
+
+  [Fact]
+  public void DisabledSpriteButtonIsGreyAndTakesNoClicks() {
+    var button = Engine.Build<SpriteButton>("button");
+    button.gameObject.SetActive(true);
+    int clicks = 0;
+    button.OnClick += () => clicks++;
+    button.IsEnabled = false;
+    Click(button);
+    Assert.Equal(0.5f, button.buttonSprite.color.r);
+    button.IsEnabled = true;
+    Click(button);
+    button.enabled = false;
+    Click(button);
+    Assert.Equal(1, clicks);
+    Assert.Equal(Color.white, button.buttonSprite.color);
+  }
+}
