@@ -33,8 +33,8 @@ public static partial class Scene {
       Application.persistentDataPath = folder;
     }
     if (options.TryGetValue("--server", out path)) GameServer.Load(path);
-    MonoSingleton<AudioManager>.Instance.name = "AudioManager";
-    MonoSingleton<GameManager>.Instance.name = "GameManager";
+    Engine.Build<AudioManager>("AudioManager").gameObject.SetActive(true);
+    Engine.Build<GameManager>("GameManager").gameObject.SetActive(true);
   }
 
   /// <summary>

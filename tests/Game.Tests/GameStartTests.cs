@@ -30,7 +30,7 @@ public class GameStartTests : SceneTest {
     if (save != null) File.WriteAllText(Path.Combine(Application.persistentDataPath, "save.json"), save);
     GameServer.Data = JObject.Parse(serverTime == null ? "{}" : "{ \"serverTime\": \"" + serverTime + "\" }");
     Facebook.Shares.Clear();
-    GameManager.Instance.name = "GameManager";
+    new GameObject("GameManager").AddComponent<GameManager>();
     return Path.Combine(Application.persistentDataPath, "save.json");
   }
 
@@ -52,7 +52,7 @@ public class GameStartTests : SceneTest {
 
     Engine.Reset();
     Application.persistentDataPath = Path.GetDirectoryName(path);
-    GameManager.Instance.name = "GameManager";
+    new GameObject("GameManager").AddComponent<GameManager>();
     Assert.NotSame(data, SaveGameSystem.Instance.Data);
     Assert.Equal(written, JsonConvert.SerializeObject(SaveGameSystem.Instance.Data, Formatting.Indented));
     Assert.Equal(3620.5, StatisticsManager.Instance.GetStatistic(StatisticsManager.AllTimeStatisticsType.AccumulatedPlayTime), 2);

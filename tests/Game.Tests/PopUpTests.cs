@@ -43,7 +43,9 @@ public class PopUpTests : SceneTest {
     Assert.Equal("2.23M", popUp.totalGoldText.text);
     Assert.Equal("-", popUp.timeSinceLastEcdysisText.text);
     Click(popUp.facebookShareButton);
-    Assert.Equal(2, Facebook.Shares.Count);
+    GameManager.Instance.ShareFacebookTournamentResult(2, 1500);
+    Assert.Equal(3, Facebook.Shares.Count);
+    Assert.Equal("I finished #2 in the tournament with 1500m!", Facebook.Shares[2]);
   }
 
   [Fact]
@@ -53,7 +55,7 @@ public class PopUpTests : SceneTest {
     typeof(PopUp).GetField("delayDuration", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(popUp, 1f);
     int shown = 0;
     popUp.OnPopUpShown += () => shown++;
-    AudioManager.Instance.name = "AudioManager";
+    new GameObject("AudioManager").AddComponent<AudioManager>();
     popUp.ShowPopUpWithEffect();
     Assert.Equal(new[] { "POPUP_SHOW" }, AudioSource.Played);
     Run(0.15f);
