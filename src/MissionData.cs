@@ -1,0 +1,8 @@
+/// <summary>
+/// A mission's settings: its targets in order, and the reward of each target.
+/// </summary>
+public class MissionData {
+  public string id;
+  public double[] targets;
+  public RewardItemData[] rewards;
+}
