@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 /// <summary>
 /// The saved player.
@@ -16,4 +17,8 @@ public class PlayerSaveData {
   /// Distance progress; features unlock at a required progress.
   /// </summary>
   public int Progress;
+
+  public int Gems;
+  public int SkillPoints;
+  public List<CrystalData> Crystals = new List<CrystalData>();
 }

@@ -23,4 +23,8 @@ public class PlayerSystem : MonoSingleton<PlayerSystem> {
   public int Progress {
     get { return Data.Progress; }
   }
+
+  public void AddGems(int amount) {
+    Data.Gems += amount;
+  }
 }

@@ -12,6 +12,8 @@ public class SaveGameData {
   public Dictionary<StatisticsManager.AllTimeStatisticsType, double> Statistics = new Dictionary<StatisticsManager.AllTimeStatisticsType, double>();
 
   public GlobalStatSaveData GlobalStats = new GlobalStatSaveData();
+  public TournamentManagerSaveData TournamentManager = new TournamentManagerSaveData();
+  public MissionManagerSaveData MissionManager = new MissionManagerSaveData();
 
   /// <summary>
   /// The level of each queen (auto creature).
