@@ -14,6 +14,7 @@ public static partial class Scene {
   /// </summary>
   public static void Start(Dictionary<string, string> options) {
     BuildEffects();
+    BuildSystems();
   }
 
   /// <summary>

@@ -15,6 +15,10 @@ public struct BigNumber {
     return new BigNumber(value);
   }
 
+  public static BigNumber operator +(BigNumber a, BigNumber b) {
+    return new BigNumber(a.Value + b.Value);
+  }
+
   public static BigNumber operator /(BigNumber a, int b) {
     return new BigNumber(a.Value / b);
   }

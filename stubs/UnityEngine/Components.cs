@@ -3,13 +3,39 @@
 // device: these keep the state the game and the host can read.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine {
 
-  /// <summary>Plays animation states by name; remembers the state it was told to play.</summary>
+  /// <summary>Plays animation states by name; remembers the state it was told to play. A state's
+  /// animation events (held by its clip in the engine; the host adds them with AddEvent) call their
+  /// method on the scripts of this object, time seconds after the state starts.</summary>
   public class Animator : Behaviour {
+    readonly List<KeyValuePair<string, AnimationEvent>> events = new List<KeyValuePair<string, AnimationEvent>>();
     public string currentState { get; private set; }
-    public void Play(string stateName) { currentState = stateName; }
+
+    public void AddEvent(string stateName, AnimationEvent animationEvent) {
+      events.Add(new KeyValuePair<string, AnimationEvent>(stateName, animationEvent));
+    }
+
+    public void Play(string stateName) {
+      currentState = stateName;
+      foreach (var e in events) {
+        if (e.Key != stateName) continue;
+        foreach (MonoBehaviour mb in gameObject.GetComponents().OfType<MonoBehaviour>()) {
+          if (mb.GetType().GetMethod(e.Value.functionName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null) {
+            mb.Invoke(e.Value.functionName, e.Value.time);
+          }
+        }
+      }
+    }
+  }
+
+  /// <summary>A call of a script method at a time of an animation.</summary>
+  public class AnimationEvent {
+    public string functionName;
+    public float time;
   }
 
   public enum ParticleSystemStopBehavior { StopEmittingAndClear, StopEmitting }
