@@ -8,7 +8,7 @@ using UnityEngine;
 /// What the host does with the scene: clicks, the scene print, and what the stand-ins received.
 /// </summary>
 public static class Host {
-  static int soundsReported, sharesReported;
+  static int soundsReported, sharesReported, eventsReported;
 
   /// <summary>
   /// Clicks the active UI item of the object named name, or the Nth one for name#N.
@@ -52,6 +52,8 @@ public static class Host {
       if (text != null) seen.Add(string.Format("text \"{0}\" alpha {1:0.##}", text.text, text.color.a));
       var bar = c as tk2dUIProgressBar;
       if (bar != null) seen.Add(string.Format("progress {0:0.##}", bar.Value));
+      var area = c as tk2dUIScrollableArea;
+      if (area != null) seen.Add(string.Format("scrolled {0:0.##}", area.Value));
       var particles = c as ParticleSystem;
       if (particles != null) seen.Add(particles.isEmitting ? "particles emitting" : particles.isPlaying ? "particles fading" : "particles stopped");
       var animator = c as Animator;
@@ -72,6 +74,9 @@ public static class Host {
     }
     for (; sharesReported < Facebook.Shares.Count; sharesReported++) {
       Console.WriteLine("  facebook share: " + Facebook.Shares[sharesReported]);
+    }
+    for (; eventsReported < Analytics.DesignEvents.Count; eventsReported++) {
+      Console.WriteLine("  analytics: " + Analytics.DesignEvents[eventsReported]);
     }
   }
 

@@ -18,6 +18,7 @@ public static partial class Scene {
     BuildEffects();
     BuildSystems();
     BuildPopUps();
+    BuildButterfly();
     StartGame(options);
   }
 

@@ -528,7 +528,7 @@ public class ButterflyMilestoneEventPopUp : PopUp
                         case RewardItemData.RewardType.FortuneGem:
                         {
                             isPlayingEffect = true;
-                            List<CrystalData> crystalDataList = MonoSingleton<CrystalManager>.Instance.GetNewAcquiredCrystals();
+                            crystalDataList = MonoSingleton<CrystalManager>.Instance.GetNewAcquiredCrystals();
                             MonoSingleton<CrystalManager>.Instance.ResetNewAcquiredCrystals();
                             var effect = MonoSingleton<EffectsManager>.Instance.GetSceneEffect(EffectsManager.Effects.GemBox) as CapBurstingChestEffect;
                             effect.SetCrystalDataList(crystalDataList);

@@ -8,4 +8,9 @@ public class ColorSettingManager : MonoSingleton<ColorSettingManager> {
   /// Colour of names and bonuses inside texts.
   /// </summary>
   public Color uiNameColor;
+
+  /// <summary>
+  /// Colour of highlighted values inside texts, as the time left.
+  /// </summary>
+  public Color uiStatHighlightColor;
 }

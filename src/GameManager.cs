@@ -6,11 +6,12 @@ using Services;
 public class GameManager : MonoSingleton<GameManager> {
   /// <summary>
   /// The start: the localisation is read when first asked for; the save is loaded, then the server
-  /// time is synced.
+  /// time is synced and the live events are asked for.
   /// </summary>
   void Awake() {
     SaveGameSystem.Instance.Load();
     TimeManager.Instance.SyncServerTime();
+    EventsManager.Instance.LoadEvents();
   }
 
   public void SaveGame() {

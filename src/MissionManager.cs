@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
 
@@ -7,6 +8,7 @@ using Newtonsoft.Json;
 /// </summary>
 public class MissionManager : MonoSingleton<MissionManager> {
   TournamentMissionData[] tournamentMissions;
+  Dictionary<string, MissionData> fairyEventMissions;
 
   MissionManagerSaveData SaveData {
     get { return SaveGameSystem.Instance.Data.MissionManager; }
@@ -38,6 +40,36 @@ public class MissionManager : MonoSingleton<MissionManager> {
 
   public void RemoveTournamentMission() {
     SaveData.TournamentMission = null;
+  }
+
+  /// <summary>
+  /// The butterfly event's ladder: its targets and rewards from Resources/FairyEventMissionData.json,
+  /// its progress and claims from the save (a new mission when the save has none).
+  /// </summary>
+  public Mission FairyEventMission {
+    get { return SaveData.FairyEventMission = WithData(SaveData.FairyEventMission, "FairyEventMission"); }
+  }
+
+  /// <summary>
+  /// The butterfly event's endless rounds, which follow the ladder once it is complete.
+  /// </summary>
+  public Mission FairyEventEndlessMission {
+    get { return SaveData.FairyEventEndlessMission = WithData(SaveData.FairyEventEndlessMission, "FairyEventEndlessMission"); }
+  }
+
+  Mission WithData(Mission mission, string name) {
+    if (fairyEventMissions == null) {
+      fairyEventMissions = JsonResources.Load<Dictionary<string, MissionData>>("FairyEventMissionData");
+    }
+    MissionData data = fairyEventMissions[name];
+    if (mission == null) {
+      return new Mission(data);
+    }
+    mission.Data = data;
+    if (mission.RewardsClaimed == null) {
+      mission.RewardsClaimed = new bool[data.targets.Length];
+    }
+    return mission;
   }
 
   /// <summary>

@@ -8,4 +8,10 @@ public class MissionManagerSaveData {
   /// </summary>
   public MissionManager.Mission TournamentMission;
 
+  /// <summary>
+  /// The butterfly event's ladder and endless rounds; null until first asked for.
+  /// </summary>
+  public MissionManager.Mission FairyEventMission;
+  public MissionManager.Mission FairyEventEndlessMission;
+
 }

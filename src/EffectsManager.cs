@@ -1,0 +1,50 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Plays the scene's effects by Effects value.
+/// </summary>
+public class EffectsManager : MonoSingleton<EffectsManager> {
+  public enum Effects {
+    EasterEventReward,
+    GemBox
+  }
+
+  /// <summary>
+  /// The scene's effects, one an Effects value, in the enum's order.
+  /// </summary>
+  public VisualEffect[] sceneEffects;
+
+  public VisualEffect GetSceneEffect(Effects effect) {
+    return sceneEffects[(int)effect];
+  }
+
+  /// <summary>
+  /// Plays the scene's effect, moved under parent and to position and scale where they are given,
+  /// with sound where it is given. The effect's object shows while it plays and hides when it
+  /// completes, unless keepActive.
+  /// </summary>
+  public void PlayEffect(Effects effect, Transform parent, Vector3? position, Vector3? scale, Audio? sound, bool keepActive,
+    Action onCompleteHandler, Action onTriggerHandler) {
+    VisualEffect sceneEffect = GetSceneEffect(effect);
+    if (parent != null) {
+      sceneEffect.transform.SetParent(parent, false);
+    }
+    if (position.HasValue) {
+      sceneEffect.transform.localPosition = position.Value;
+    }
+    if (scale.HasValue) {
+      sceneEffect.transform.localScale = scale.Value;
+    }
+    if (sound.HasValue) {
+      MonoSingleton<AudioManager>.Instance.PlaySoundEffect(sound.Value);
+    }
+    sceneEffect.gameObject.SetActive(true);
+    sceneEffect.PlayEffect(() => {
+      sceneEffect.gameObject.SetActive(keepActive);
+      if (onCompleteHandler != null) {
+        onCompleteHandler();
+      }
+    }, onTriggerHandler);
+  }
+}
