@@ -8,9 +8,16 @@ using UnityEngine;
 public static partial class Scene {
   static void BuildButterfly() {
     EffectsManager effectsManager = new GameObject("EffectsManager").AddComponent<EffectsManager>();
+    // Played alone, each is shown first, as EffectsManager does.
     effectsManager.sceneEffects = new VisualEffect[] {
-      AddEffect<EasterEventRewardEffect>(effect => effect.gemAmount = 50),
-      AddEffect<CapBurstingChestEffect>(effect => effect.SetCrystalDataList(new List<CrystalData> { new CrystalData(), new CrystalData() }))
+      AddEffect<EasterEventRewardEffect>(effect => {
+        effect.gemAmount = 50;
+        effect.gameObject.SetActive(true);
+      }),
+      AddEffect<CapBurstingChestEffect>(effect => {
+        effect.SetCrystalDataList(new List<CrystalData> { new CrystalData(), new CrystalData() });
+        effect.gameObject.SetActive(true);
+      })
     };
     ColorSettingManager.Instance.uiStatHighlightColor = new Color(1f, 0.85f, 0f);
     UIManager ui = UIManager.Instance;
