@@ -18,12 +18,14 @@ public static partial class Scene {
     BuildEffects();
     BuildSystems();
     BuildPopUps();
+    BuildTournament();
     StartGame(options);
   }
 
   /// <summary>
   /// --save FILE: a copy of FILE in a fresh temp folder becomes the device's save, so a run never
-  /// writes over FILE. --server FILE: the server's data. Then the game starts.
+  /// writes over FILE. --server FILE: the server's data. --network off: the device is offline. Then
+  /// the game starts.
   /// </summary>
   static void StartGame(Dictionary<string, string> options) {
     string path;
@@ -34,6 +36,7 @@ public static partial class Scene {
       Application.persistentDataPath = folder;
     }
     if (options.TryGetValue("--server", out path)) GameServer.Load(path);
+    if (options.TryGetValue("--network", out path) && path == "off") Application.internetReachability = NetworkReachability.NotReachable;
     Engine.Build<AudioManager>("AudioManager").gameObject.SetActive(true);
     Engine.Build<GameManager>("GameManager").gameObject.SetActive(true);
   }

@@ -8,4 +8,9 @@ public class ColorSettingManager : MonoSingleton<ColorSettingManager> {
   /// Colour of names and bonuses inside texts.
   /// </summary>
   public Color uiNameColor;
+
+  /// <summary>
+  /// Colour of amounts and times inside texts.
+  /// </summary>
+  public Color uiStatHighlightColor;
 }
