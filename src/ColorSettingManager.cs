@@ -10,7 +10,7 @@ public class ColorSettingManager : MonoSingleton<ColorSettingManager> {
   public Color uiNameColor;
 
   /// <summary>
-  /// Colour of highlighted values inside texts, as the time left.
+  /// Colour of amounts and times inside texts.
   /// </summary>
   public Color uiStatHighlightColor;
 }

@@ -38,6 +38,23 @@ public class UIManager : MonoSingleton<UIManager> {
   }
 
   /// <summary>
+  /// Shows the gems, crystals, skill points and trophies of a tournament prize for two seconds, then
+  /// calls onComplete. The gem icons (gemIconCount) are art that is not drawn here.
+  /// </summary>
+  public void ShowReceiveTournamentRewardEffect(int gemAmount, int gemIconCount, List<CrystalData> crystalDataList, int skillPointAmount,
+    int trophyAmount, Action onComplete = null) {
+    receivedRewardText.SetText(GetReceivedText(gemAmount, skillPointAmount, crystalDataList.Count, trophyAmount, 0, 0));
+    receivedRewardText.transform.localPosition = Vector3.zero;
+    receivedRewardText.gameObject.SetActive(true);
+    DOVirtual.DelayedCall(2f, () => {
+      receivedRewardText.gameObject.SetActive(false);
+      if (onComplete != null) {
+        onComplete();
+      }
+    });
+  }
+
+  /// <summary>
   /// Asks the player to open the event's instant chests; the confirmation calls onComplete with
   /// rewardIndex.
   /// </summary>
