@@ -15,8 +15,6 @@ namespace UnityEngine {
     public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
     public static Vector3 one { get { return new Vector3(1, 1, 1); } }
     public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-    public static Vector3 down { get { return new Vector3(0, -1, 0); } }
-    public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
     public static Vector3 right { get { return new Vector3(1, 0, 0); } }
     public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
     public static Vector3 back { get { return new Vector3(0, 0, -1); } }
@@ -39,7 +37,6 @@ namespace UnityEngine {
     public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
     public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
     public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-    public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
     public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
     public override string ToString() { return string.Format("({0:0.##}, {1:0.##}, {2:0.##})", x, y, z); }
@@ -60,8 +57,6 @@ namespace UnityEngine {
     public float x, y, z, w;
 
     public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-
-    public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
     /// <summary>A rotation of angle degrees around axis.</summary>
     public static Quaternion AngleAxis(float angle, Vector3 axis) {
@@ -103,13 +98,7 @@ namespace UnityEngine {
     public Color(float r, float g, float b) : this(r, g, b, 1) { }
 
     public static Color white { get { return new Color(1, 1, 1, 1); } }
-    public static Color black { get { return new Color(0, 0, 0, 1); } }
-    public static Color clear { get { return new Color(0, 0, 0, 0); } }
 
-    public static Color Lerp(Color a, Color b, float t) {
-      t = Mathf.Clamp01(t);
-      return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-    }
 
     public override string ToString() { return string.Format("RGBA({0:0.###}, {1:0.###}, {2:0.###}, {3:0.###})", r, g, b, a); }
   }
@@ -120,19 +109,12 @@ namespace UnityEngine {
     public const float Deg2Rad = PI / 180f;
     public const float Rad2Deg = 180f / PI;
 
-    public static float Sin(float f) { return (float)Math.Sin(f); }
-    public static float Cos(float f) { return (float)Math.Cos(f); }
-    public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-    public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
     public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
     public static float Abs(float f) { return Math.Abs(f); }
     public static float Sign(float f) { return f >= 0 ? 1 : -1; }
-    public static float Min(float a, float b) { return Math.Min(a, b); }
     public static float Max(float a, float b) { return Math.Max(a, b); }
     public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-    public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
     public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
-    public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 
     /// <summary>The shortest difference between two angles in degrees, -180..180.</summary>
     public static float DeltaAngle(float current, float target) {
@@ -143,11 +125,9 @@ namespace UnityEngine {
     }
   }
 
-  /// <summary>The engine's random numbers; InitState makes a run repeatable.</summary>
+  /// <summary>The engine's random numbers.</summary>
   public static class Random {
-    static System.Random random = new System.Random();
-
-    public static void InitState(int seed) { random = new System.Random(seed); }
+    static readonly System.Random random = new System.Random();
 
     /// <summary>A float between min and max, both included.</summary>
     public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }

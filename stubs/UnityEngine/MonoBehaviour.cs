@@ -108,11 +108,4 @@ namespace UnityEngine {
     public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
     public override bool keepWaiting { get { return !predicate(); } }
   }
-
-  /// <summary>Holds a coroutine for a number of seconds of frame time.</summary>
-  public sealed class WaitForSeconds : CustomYieldInstruction {
-    readonly float until;
-    public WaitForSeconds(float seconds) { until = Time.time + seconds; }
-    public override bool keepWaiting { get { return Time.time < until; } }
-  }
 }
