@@ -1,5 +1,4 @@
-// Stand-in for DOTween (the tweening library), written from the game's calls: the chained settings
-// (SetEase, SetLoops, ..., the Sequence builders) and the controls (Kill, Complete, Duration, ...).
+// Stand-in for DOTween (the tweening library), written from the game's calls: the chained settings and the controls.
 using System;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Core.PathCore;
@@ -13,18 +12,17 @@ namespace DG.Tweening {
     public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
 
     /// <summary>loops: how many times to play (-1 forever); a Yoyo loop plays backwards every other time.</summary>
-    public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween {
+    public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween {
       t.loops = loops < 0 ? -1 : Math.Max(1, loops);
       t.loopType = loopType;
-      if (t.parent != null && t.loops < 0) t.loops = 1;
       return t;
     }
 
     /// <summary>The end value becomes start + the given value (read when the tween starts).</summary>
-    public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween { t.isRelative = isRelative; return t; }
+    public static T SetRelative<T>(this T t) where T : Tween { t.isRelative = true; return t; }
 
     /// <summary>No effect here: tweens are not pooled.</summary>
-    public static T SetRecyclable<T>(this T t, bool recyclable = true) where T : Tween { return t; }
+    public static T SetRecyclable<T>(this T t, bool recyclable) where T : Tween { return t; }
 
     public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
     public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
@@ -33,16 +31,10 @@ namespace DG.Tweening {
     /// <summary>Runs action once, when the tween has played all its loops.</summary>
     public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
 
-    /// <summary>
-    /// While moving, the object faces along the path. For this 2D game only localEulerAngles.z is
-    /// set: so that the given up vector (Vector3.right in the game), turned by z about the z axis,
-    /// points lookAhead (a fraction of the path) ahead. forwardDirection is not needed for that.
-    /// </summary>
+    /// <summary>While moving, turns localEulerAngles.z (a 2D game) so that up, turned by z, points lookAhead (a fraction of the path) ahead.</summary>
     public static TweenerCore<Vector3, Path, PathOptions> SetLookAt(this TweenerCore<Vector3, Path, PathOptions> t,
-        float lookAhead, Vector3? forwardDirection = null, Vector3? up = null) {
-      t.plugOptions.lookAt = true;
-      t.plugOptions.lookAhead = Math.Max(0.0001f, lookAhead);
-      t.plugOptions.up = up ?? Vector3.up;
+        float lookAhead, Vector3 forwardDirection, Vector3 up) {
+      t.plugOptions = new PathOptions { lookAt = true, lookAhead = Math.Max(0.0001f, lookAhead), up = up };
       return t;
     }
 
@@ -52,13 +44,11 @@ namespace DG.Tweening {
     /// <summary>Adds t at the start of the last tween appended, joined or inserted.</summary>
     public static Sequence Join(this Sequence s, Tween t) { s.Add(t, s.lastInsert); return s; }
 
-    /// <summary>Adds t at time atPosition.</summary>
     public static Sequence Insert(this Sequence s, float atPosition, Tween t) { s.Add(t, atPosition); return s; }
 
     /// <summary>Adds t at the start, moving everything else later by its length.</summary>
     public static Sequence Prepend(this Sequence s, Tween t) {
-      if (t == null) return s;
-      s.Shift(t.loops < 0 ? t.delay + t.duration : t.FullDuration);
+      s.Shift(t.FullDuration);
       s.Add(t, 0f, true);
       return s;
     }
@@ -74,39 +64,10 @@ namespace DG.Tweening {
     /// <summary>Tweens play on their own; this only returns t.</summary>
     public static T Play<T>(this T t) where T : Tween { return t; }
 
-    /// <summary>Stops a free tween; with complete it first jumps to its end and runs OnComplete.
-    /// A nested tween is controlled by its sequence only, so this does nothing to it.</summary>
-    public static void Kill(this Tween t, bool complete = false) {
-      if (t == null || !t.active || t.parent != null) return;
-      if (complete) t.Complete();
-      t.Despawn();
-    }
-
-    /// <summary>Jumps a free tween to its end (no inner sequence callbacks), runs OnComplete and
-    /// removes it. A tween looping forever has no end: it is left alone.</summary>
-    public static void Complete(this Tween t) {
-      if (t == null || !t.active || t.parent != null || t.loops < 0) return;
-      TweenManager.silent = true;
-      try { t.Goto(t.FullDuration); } finally { TweenManager.silent = false; }
-      t.Despawn();
-    }
-
     /// <summary>Not killed, and (for a free tween) not finished.</summary>
     public static bool IsActive(this Tween t) { return t != null && t.active; }
 
-    public static bool IsPlaying(this Tween t) { return t != null && t.active && !t.completed; }
-
-    /// <summary>Length without the delay: one loop, or all of them (infinity when looping forever).</summary>
-    public static float Duration(this Tween t, bool includeLoops = true) {
-      if (!includeLoops) return t.duration;
-      return t.loops < 0 ? float.PositiveInfinity : t.duration * t.loops;
-    }
-
-    /// <summary>Time played, without the delay: in all loops, or in the current one.</summary>
-    public static float Elapsed(this Tween t, bool includeLoops = true) {
-      float time = Math.Max(0f, t.position - t.delay);
-      if (includeLoops || t.duration <= 0f) return time;
-      return t.completed ? t.duration : time % t.duration;
-    }
+    /// <summary>Length of all loops, without the delay (infinity when looping forever).</summary>
+    public static float Duration(this Tween t) { return t.loops < 0 ? float.PositiveInfinity : t.duration * t.loops; }
   }
 }

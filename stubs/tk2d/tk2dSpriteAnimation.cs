@@ -2,30 +2,18 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// A named animation clip. Blank art: no frames.
-/// </summary>
+/// <summary>A named animation clip. Blank art: no frames.</summary>
 [Serializable]
 public class tk2dSpriteAnimationClip {
   public string name;
 }
 
-/// <summary>
-/// A library of named animation clips.
-/// </summary>
+/// <summary>A library of named animation clips.</summary>
 public class tk2dSpriteAnimation : MonoBehaviour {
   public tk2dSpriteAnimationClip[] clips = new tk2dSpriteAnimationClip[0];
 
-  /// <summary>The first clip with this name, or null when there is none.</summary>
+  /// <summary>The first clip with this name, or null.</summary>
   public tk2dSpriteAnimationClip GetClipByName(string name) {
-    if (clips == null) {
-      return null;
-    }
-    for (int i = 0; i < clips.Length; i++) {
-      if (clips[i] != null && clips[i].name == name) {
-        return clips[i];
-      }
-    }
-    return null;
+    return clips == null ? null : Array.Find(clips, c => c != null && c.name == name);
   }
 }

@@ -2,32 +2,18 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// One named sprite of a collection. Blank art: a name and nothing to draw.
-/// </summary>
+/// <summary>One named sprite of a collection. Blank art: nothing to draw.</summary>
 [Serializable]
 public class tk2dSpriteDefinition {
   public string name;
 }
 
-/// <summary>
-/// A sprite collection: its definitions, indexed by sprite id. No textures.
-/// </summary>
+/// <summary>A sprite collection: its definitions, indexed by sprite id. No textures.</summary>
 public class tk2dSpriteCollectionData : MonoBehaviour {
   public tk2dSpriteDefinition[] spriteDefinitions = new tk2dSpriteDefinition[0];
 
-  /// <summary>
-  /// The id of the first definition with this name, or -1 when there is none.
-  /// </summary>
+  /// <summary>The id of the first definition with this name, or -1.</summary>
   public int GetSpriteIdByName(string name) {
-    if (spriteDefinitions == null) {
-      return -1;
-    }
-    for (int i = 0; i < spriteDefinitions.Length; i++) {
-      if (spriteDefinitions[i] != null && spriteDefinitions[i].name == name) {
-        return i;
-      }
-    }
-    return -1;
+    return spriteDefinitions == null ? -1 : Array.FindIndex(spriteDefinitions, d => d != null && d.name == name);
   }
 }
