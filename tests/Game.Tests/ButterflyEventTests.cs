@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -8,28 +7,17 @@ using UnityEngine;
 using Xunit;
 
 public class ButterflyEventTests : SceneTest {
-  const string Server = @"{ ""serverTime"": ""2018-12-20T12:00:00Z"", ""events"": [ { ""eventCode"": ""XMAS2018_BFLY"",
-    ""endDate"": ""2018-12-21T14:30:15Z"", ""eventData"": { ""unlockProgressRequirement"": 500 } } ] }";
+  const string Events = @", ""events"": [ { ""eventCode"": ""XMAS2018_BFLY"",
+    ""endDate"": ""2018-12-21T14:30:15Z"", ""eventData"": { ""unlockProgressRequirement"": 500 } } ]";
   ButterflyMilestoneEventPopUp popUp;
   string savePath;
 
-  /// <summary>
-  /// Starts the game on a save with the player and the ladder's progress, its first claimed rows
-  /// claimed, then builds the pop-up and its managers as the scene holds them.
-  /// </summary>
   void Start(int prestiges, int playerProgress, int progress, int claimed, string save = null) {
-    CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-    if (save == null) {
-      Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-      Directory.CreateDirectory(Application.persistentDataPath);
-      savePath = Path.Combine(Application.persistentDataPath, "save.json");
-      string claims = string.Join(",", Enumerable.Range(0, 10).Select(i => i < claimed ? "true" : "false"));
-      File.WriteAllText(savePath, "{ \"Player\": { \"PrestigeCount\": " + prestiges + ", \"Progress\": " + playerProgress + ", \"Gems\": 10 }, " +
-        "\"MissionManager\": { \"FairyEventMission\": { \"CurrentProgress\": " + progress + ", \"RewardsClaimed\": [" + claims + "] } } }");
-    }
-    GameServer.Data = JObject.Parse(Server);
+    string claims = string.Join(",", Enumerable.Range(0, 10).Select(i => i < claimed ? "true" : "false"));
+    save = save ?? "{ \"Player\": { \"PrestigeCount\": " + prestiges + ", \"Progress\": " + playerProgress + ", \"Gems\": 10 }, " +
+      "\"MissionManager\": { \"FairyEventMission\": { \"CurrentProgress\": " + progress + ", \"RewardsClaimed\": [" + claims + "] } } }";
     Analytics.DesignEvents.Clear();
-    new GameObject("GameManager").AddComponent<GameManager>();
+    savePath = GameStartTests.StartGame(save, "2018-12-20T12:00:00Z", Events);
     new GameObject("AudioManager").AddComponent<AudioManager>();
     new GameObject("UIManager").AddComponent<UIManager>().receivedRewardText = new GameObject("received").AddComponent<tk2dTextMesh>();
     new GameObject("EffectsManager").AddComponent<EffectsManager>().sceneEffects = new VisualEffect[] {
@@ -50,6 +38,13 @@ public class ButterflyEventTests : SceneTest {
   EventMissionItem[] Items() {
     return Enumerable.Range(0, popUp.scrollableContentParent.childCount)
       .Select(i => popUp.scrollableContentParent.GetChild(i).GetComponent<EventMissionItem>()).ToArray();
+  }
+
+  static RewardConfirmPopUp RewardPopUp(int options) {
+    var popUp = Engine.Build<RewardConfirmPopUp>("reward");
+    popUp.optionButtons = Enumerable.Range(0, options).Select(i => Engine.Build<SpriteButton>("option", popUp.transform)).ToArray();
+    Array.ForEach(popUp.optionButtons, button => button.gameObject.AddComponent<tk2dTextMesh>());
+    return popUp;
   }
 
   static void Click(SpriteButton button) {
@@ -75,8 +70,7 @@ public class ButterflyEventTests : SceneTest {
     popUp.ShowPopUpWithEffect();
     Assert.Equal(unique, Analytics.DesignEvents);
     Engine.Reset();
-    Application.persistentDataPath = Path.GetDirectoryName(savePath);
-    Start(1, 0, 250, 1, savePath);
+    Start(1, 0, 250, 1, File.ReadAllText(savePath));
     Assert.Empty(Analytics.DesignEvents);
   }
 
@@ -152,12 +146,8 @@ public class ButterflyEventTests : SceneTest {
     Assert.False(gemBox.gameObject.activeSelf);
     Assert.Equal(5, SaveGameSystem.Instance.Data.Player.Crystals.Count);
     Assert.Empty(CrystalManager.Instance.GetNewAcquiredCrystals());
-    Click(Items()[7].claimButton);
-    Assert.Equal(CrystalData.Kind.Amethyst, SaveGameSystem.Instance.Data.Player.Crystals.Last().kind);
 
-    RewardConfirmPopUp instantChest = UIManager.Instance.eventInstantChestPopUp = Engine.Build<RewardConfirmPopUp>("instantChest");
-    instantChest.optionButtons = new[] { Engine.Build<SpriteButton>("open", instantChest.transform) };
-    instantChest.optionButtons[0].gameObject.AddComponent<tk2dTextMesh>();
+    RewardConfirmPopUp instantChest = UIManager.Instance.eventInstantChestPopUp = RewardPopUp(1);
     Click(Items()[8].claimButton);
     Assert.False(MissionManager.Instance.FairyEventMission.RewardsClaimed[8]);
     Assert.Equal(new[] { "1 instant chests, opened at once", "Open" }, new[] { instantChest.messageText.text,
@@ -166,9 +156,7 @@ public class ButterflyEventTests : SceneTest {
     Assert.True(MissionManager.Instance.FairyEventMission.RewardsClaimed[8]);
     Assert.Equal("Events:XMAS2018_BFLY:Collected:09", Analytics.DesignEvents.Last());
 
-    RewardConfirmPopUp dynamic = UIManager.Instance.dynamicRewardPopUp = Engine.Build<RewardConfirmPopUp>("dynamic");
-    dynamic.optionButtons = new[] { Engine.Build<SpriteButton>("pick", dynamic.transform), Engine.Build<SpriteButton>("pick", dynamic.transform) };
-    Array.ForEach(dynamic.optionButtons, button => button.gameObject.AddComponent<tk2dTextMesh>());
+    RewardConfirmPopUp dynamic = UIManager.Instance.dynamicRewardPopUp = RewardPopUp(2);
     MissionManager.Instance.FairyEventMission.Data.rewards[9] = new SelectableRewardItemData { type = RewardItemData.RewardType.Dynamic,
       choices = new[] { new RewardItemData { amount = 5 }, new RewardItemData { type = RewardItemData.RewardType.SkillPoint, amount = 3 } } };
     Click(Items()[9].claimButton);

@@ -135,7 +135,7 @@ public class EffectTests : SceneTest {
     Assert.Equal(450, Mathf.Abs(target.localPosition.x));
     float side = Mathf.Sign(target.localPosition.x);
     Run(1);
-    // Heading down towards the second point, (100 * sign, -700), and facing the way it moves.
+    // Heading down to the second point, facing the way it moves.
     Vector3 before = target.localPosition;
     Run(1f / 30);
     Vector3 step = target.localPosition - before;

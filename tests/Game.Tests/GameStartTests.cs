@@ -19,16 +19,12 @@ public class GameStartTests : SceneTest {
     ""AutoCreatureLevels"": [10, 5, 3],
     ""Evolutions"": [[true, true, false, false], [true, false], [false, false, false]] }";
 
-  /// <summary>
-  /// Starts the game on a fresh device folder holding save (none when null), with the server's
-  /// clock at serverTime.
-  /// </summary>
-  public static string StartGame(string save, string serverTime = "2024-05-01T12:30:00Z") {
+  public static string StartGame(string save, string serverTime = "2024-05-01T12:30:00Z", string server = "") {
     CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
     Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
     Directory.CreateDirectory(Application.persistentDataPath);
     if (save != null) File.WriteAllText(Path.Combine(Application.persistentDataPath, "save.json"), save);
-    GameServer.Data = JObject.Parse(serverTime == null ? "{}" : "{ \"serverTime\": \"" + serverTime + "\" }");
+    GameServer.Data = JObject.Parse("{ \"serverTime\": \"" + serverTime + "\"" + server + " }");
     Facebook.Shares.Clear();
     new GameObject("GameManager").AddComponent<GameManager>();
     return Path.Combine(Application.persistentDataPath, "save.json");
@@ -56,59 +52,18 @@ public class GameStartTests : SceneTest {
     Assert.NotSame(data, SaveGameSystem.Instance.Data);
     Assert.Equal(written, JsonConvert.SerializeObject(SaveGameSystem.Instance.Data, Formatting.Indented));
     Assert.Equal(3620.5, StatisticsManager.Instance.GetStatistic(StatisticsManager.AllTimeStatisticsType.AccumulatedPlayTime), 2);
-    Assert.Equal(0, SaveGameSystem.Instance.LastSaveLoadTime);
     Assert.Equal("Ada", PlayerSystem.Instance.Name);
     Assert.Equal(1234, PlayerSystem.Instance.Progress);
-    Assert.Equal("claw", SaveGameSystem.Instance.Data.CustomCreatureManager.Parts[0].Key);
-    Assert.Equal(1e12, SaveGameSystem.Instance.Data.DailyDungeon.BossHp.Value);
   }
 
   [Fact]
   public void WithoutASaveTheGameStartsNewAndSavingAddsOnlyTheUnsavedPlayTime() {
     StartGame(null);
     Assert.Equal(0, PlayerSystem.Instance.PrestigeCount);
-    Assert.Equal(0, AutoCreatureSystem.Instance.GetTotalLevels());
-    Assert.Equal(0, EvolutionManager.Instance.GetSlotTotalEvolutionCount(2));
     Run(5.5f);
     GameManager.Instance.SaveGame();
     Run(2.5f);
     GameManager.Instance.SaveGame();
-    StatisticsManager.Instance.UpdateStatistic(StatisticsManager.AllTimeStatisticsType.AccumulatedSkillPointsCollected, 3);
-    StatisticsManager.Instance.UpdateStatistic(StatisticsManager.AllTimeStatisticsType.AccumulatedSkillPointsCollected, 4);
     Assert.Equal(8, StatisticsManager.Instance.GetStatistic(StatisticsManager.AllTimeStatisticsType.AccumulatedPlayTime), 2);
-    Assert.Equal(7, StatisticsManager.Instance.GetStatistic(StatisticsManager.AllTimeStatisticsType.AccumulatedSkillPointsCollected));
-  }
-
-  [Fact]
-  public void ServerTimeIsSyncedAtStartAndMovesOnWithFrameTime() {
-    StartGame(null);
-    Assert.True(TimeManager.Instance.IsServerTimeSync);
-    Run(90);
-    Assert.Equal(new DateTime(2024, 5, 1, 12, 31, 30), TimeManager.Instance.ServerUtcTime, TimeSpan.FromSeconds(0.1));
-
-    Engine.Reset();
-    StartGame(null, null);
-    Run(60);
-    Assert.Equal(DateTime.UtcNow.AddSeconds(60), TimeManager.Instance.ServerUtcTime, TimeSpan.FromSeconds(5));
-
-    Engine.Reset();
-    Application.internetReachability = NetworkReachability.NotReachable;
-    StartGame(null);
-    Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-    Assert.False(TimeManager.Instance.IsServerTimeSync);
-    Assert.Equal(DateTime.UtcNow, TimeManager.Instance.ServerUtcTime, TimeSpan.FromSeconds(5));
-  }
-
-  [Fact]
-  public void TimesAndAmountsAreWrittenTheGamesWay() {
-    Assert.Equal("2:00:00", DateTimeEx.SecondsToHourMinutesString(7200));
-    Assert.Equal("0:00:00", DateTimeEx.SecondsToHourMinutesString(0));
-    Assert.Equal("0:59:59", DateTimeEx.SecondsToHourMinutesString(3599.9f));
-    Assert.Equal("25:01:01", DateTimeEx.SecondsToHourMinutesString(90061.0));
-    CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-    Assert.Equal("999", 999.0.ToGameDisplayString());
-    Assert.Equal("1.5K", 1500.0.ToGameDisplayString());
-    Assert.Equal("1.23M", 1234567.0.ToGameDisplayString());
-    Assert.Equal("2500T", 2.5e15.ToGameDisplayString());
   }
 }

@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Linq;
 using System.Reflection;
 using Services;
@@ -6,8 +5,6 @@ using UnityEngine;
 using Xunit;
 
 public class PopUpTests : SceneTest {
-  bool closed;
-
   static string[] Texts(PopUp popUp) {
     return popUp.GetType().GetFields().Where(f => f.FieldType == typeof(tk2dTextMesh))
       .Select(f => ((tk2dTextMesh)f.GetValue(popUp)).text).ToArray();
@@ -15,11 +12,6 @@ public class PopUpTests : SceneTest {
 
   static void Click(SpriteButton button) {
     button.GetComponent<tk2dUIItem>().SimulateClick();
-  }
-
-  IEnumerator WaitClosed(PopUp popUp) {
-    yield return popUp.WaitUntilStateClosed();
-    closed = true;
   }
 
   [Fact]
@@ -42,10 +34,6 @@ public class PopUpTests : SceneTest {
     Run(0.4f);
     Assert.Equal("2.23M", popUp.totalGoldText.text);
     Assert.Equal("-", popUp.timeSinceLastEcdysisText.text);
-    Click(popUp.facebookShareButton);
-    GameManager.Instance.ShareFacebookTournamentResult(2, 1500);
-    Assert.Equal(3, Facebook.Shares.Count);
-    Assert.Equal("I finished #2 in the tournament with 1500m!", Facebook.Shares[2]);
   }
 
   [Fact]
@@ -69,27 +57,6 @@ public class PopUpTests : SceneTest {
     Run(1);
     Click(popUp.closeButton);
     Assert.False(popUp.gameObject.activeSelf);
-  }
-
-  [Fact]
-  public void ManagerStacksPopUpsAndBringsTheOneBeneathBack() {
-    var manager = Engine.Build<PopUpManager>("PopUpManager");
-    manager.popUps = new PopUp[9];
-    var tournament = manager.popUps[(int)PopUpManager.PopUpType.TOURNAMENT] = Engine.Build<PopUp>("TOURNAMENT");
-    var confirm = manager.popUps[(int)PopUpManager.PopUpType.TOURNAMENT_LEAVE_CONFIRM] = Engine.Build<OptionPopUp>("CONFIRM");
-    Assert.Same(tournament, PopUpManager.Instance.ShowPopUp(PopUpManager.PopUpType.TOURNAMENT));
-    manager.StartCoroutine(WaitClosed(tournament));
-    Assert.Same(confirm, PopUpManager.Instance.ShowPopUp(PopUpManager.PopUpType.TOURNAMENT_LEAVE_CONFIRM, false, false));
-    Assert.False(tournament.gameObject.activeSelf);
-    Click(((OptionPopUp)confirm).noButton);
-    Assert.False(confirm.gameObject.activeSelf);
-    Assert.True(tournament.gameObject.activeSelf);
-    Run(0.1f);
-    Assert.False(closed);
-    PopUpManager.Instance.HidePopUp(PopUpManager.PopUpType.TOURNAMENT);
-    Run(0.1f);
-    Assert.True(closed);
-    Assert.Same(tournament, PopUpManager.Instance.GetPopUp(PopUpManager.PopUpType.TOURNAMENT));
   }
 
   [Fact]

@@ -5,9 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>
-/// Base of the tests: each starts from an empty scene at time zero, with no tweens and no sounds.
-/// </summary>
+// Each test starts from an empty scene at time zero, with no tweens and no sounds.
 public abstract class SceneTest : IDisposable {
   protected SceneTest() {
     Clear();
@@ -23,9 +21,6 @@ public abstract class SceneTest : IDisposable {
     AudioSource.Played.Clear();
   }
 
-  /// <summary>
-  /// Runs frames of 1/30 s for the given seconds.
-  /// </summary>
   protected static void Run(float seconds) {
     Engine.Run(seconds);
   }

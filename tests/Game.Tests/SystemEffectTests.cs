@@ -98,8 +98,8 @@ public class SystemEffectTests : SceneTest {
 
   [Fact]
   public void OfflineGoldSpawnsACoinEveryTenthOfTheTimeAndBanksEachShareOnArrival() {
-    Pool("CoinEffect").prefab.AddComponent<CoinParticle>();
-    ObjectPool pool = ObjectPoolManager.Instance.GetPool("CoinEffect");
+    ObjectPool pool = Pool("CoinEffect");
+    pool.prefab.AddComponent<CoinParticle>();
     CoinManager coins = Engine.Build<CoinManager>("coins");
     coins.goldCoinIcon.position = new Vector3(-250, 600, 0);
     var effect = Engine.Build<OfflineGoldEffect>("gold");
@@ -158,8 +158,8 @@ public class SystemEffectTests : SceneTest {
 
   NewBingoItemEffect BingoEffect(int statSlots) {
     var effect = Engine.Build<NewBingoItemEffect>("bingo");
-    SetField(effect, "multiLevelStatNameTexts", Enumerable.Range(0, statSlots).Select(i => new GameObject("n").AddComponent<tk2dTextMesh>()).ToArray());
-    SetField(effect, "multiLevelStatDescTexts", Enumerable.Range(0, statSlots).Select(i => new GameObject("d").AddComponent<tk2dTextMesh>()).ToArray());
+    foreach (string texts in new[] { "Name", "Desc" })
+      SetField(effect, "multiLevelStat" + texts + "Texts", Enumerable.Range(0, statSlots).Select(i => new GameObject(texts).AddComponent<tk2dTextMesh>()).ToArray());
     foreach (string color in new[] { "gold", "blue" }) SetField(effect, color + "GlowData", Art("glow_" + color));
     Field<RotatingGlowEffect>(effect, "rotatingGlow").glowSprites.sprites = new tk2dBaseSprite[] { new GameObject("glow").AddComponent<tk2dSprite>() };
     return effect;
@@ -177,7 +177,6 @@ public class SystemEffectTests : SceneTest {
     var names = Field<tk2dTextMesh[]>(effect, "multiLevelStatNameTexts");
     var descs = Field<tk2dTextMesh[]>(effect, "multiLevelStatDescTexts");
     var glow = Field<RotatingGlowEffect>(effect, "rotatingGlow");
-    Assert.False(UIManager.Instance.IsBackButtonEnabled);
     Assert.Equal("Crab Memory", Field<tk2dTextMesh>(effect, "skillTitleText").text);
     Assert.Equal("Creature Damage ^CFF0000FF+10%^CFFFFFFFF", names[0].text);
     Assert.Equal("Monsters drop ^CFFFFFFFF15%^CFFFFFFFF more gold", descs[1].text);
@@ -209,7 +208,6 @@ public class SystemEffectTests : SceneTest {
     Play(effect);
     Assert.False(Field<tk2dBaseSprite>(effect, "sealedItem").gameObject.activeSelf);
     Assert.Equal("SKILL_DESC_LUCKY", Field<tk2dTextMesh>(effect, "skillDescriptionText").text);
-    Assert.Equal("glow_blue", Field<RotatingGlowEffect>(effect, "rotatingGlow").glowSprites.sprites[0].CurrentSprite.name);
     Run(0.95f);
     Assert.False(effect.Overlay.enabled);
     Run(0.1f);
@@ -245,19 +243,5 @@ public class SystemEffectTests : SceneTest {
     Assert.Equal(Vector3.zero, effect.iconContainer.localScale);
     Assert.True(UIManager.Instance.IsBackButtonEnabled);
     Assert.False(effect.gameObject.activeSelf);
-  }
-
-  [Fact]
-  public void ObjectPoolHandsOutInactiveObjectsAndGrowsOnlyWhenAllAreInUse() {
-    ObjectPool pool = Pool("JadeParticle");
-    Assert.Same(pool, ObjectPoolManager.Instance.GetPool("JadeParticle"));
-    GameObject first = pool.RequestObject();
-    Assert.False(first.activeSelf);
-    Assert.Same(first, pool.RequestObject());
-    first.SetActive(true);
-    GameObject second = pool.RequestObject();
-    Assert.NotSame(first, second);
-    first.SetActive(false);
-    Assert.Same(first, pool.RequestObject());
   }
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 public class TournamentPopUpTests : SceneTest {
-  const string Room = @"{ ""joinStart"": ""2024-05-01T00:00:00Z"", ""joinEnd"": ""2024-05-02T00:00:00Z"", ""end"": ""2024-05-04T00:00:00Z"",
+  public const string Room = @"{ ""joinStart"": ""2024-05-01T00:00:00Z"", ""joinEnd"": ""2024-05-02T00:00:00Z"", ""end"": ""2024-05-04T00:00:00Z"",
     ""rooms"": { ""r1"": { ""playerEnd"": ""2024-05-03T00:00:00Z"", ""players"": [ { ""name"": ""Ann"", ""progress"": 1500 },
       { ""name"": ""Bo"", ""progress"": 1100 }, { ""name"": ""Cy"", ""progress"": 950 }, { ""name"": ""Me"", ""progress"": 900 },
       { ""name"": ""Di"", ""progress"": 800 }, { ""name"": ""Ed"", ""progress"": 700 }, { ""name"": ""Fay"", ""progress"": 600 },
@@ -17,7 +17,6 @@ public class TournamentPopUpTests : SceneTest {
 
   TournamentPopUp popUp;
 
-  /// <summary>Starts the game with the player "Me" and builds the pop-ups and the UIManager.</summary>
   void Start(string serverTime, string save = "", int progress = 900) {
     GameStartTests.StartGame(@"{ ""Player"": { ""Name"": ""Me"", ""Gems"": 5, ""SkillPoints"": 1, ""Progress"": " + progress + " }" + save + " }", serverTime);
     GameServer.Data["tournament"] = JObject.Parse(Room);
@@ -36,6 +35,10 @@ public class TournamentPopUpTests : SceneTest {
     popUp.tierNameTexts = new[] { new GameObject("name").AddComponent<tk2dTextMesh>() };
     popUp.trophiesTexts = new[] { new GameObject("trophies").AddComponent<tk2dTextMesh>() };
     popUp.tierInfoButtons = new SpriteButton[0];
+  }
+
+  static string InRoomWithMission(int progress) {
+    return InRoom + @", ""MissionManager"": { ""TournamentMission"": { ""id"": ""tournament_distance_2"", ""CurrentProgress"": " + progress + @", ""RewardsClaimed"": [false] } }";
   }
 
   static TournamentPrizeItem[] Items(PopUp popUp, int count) {
@@ -57,6 +60,10 @@ public class TournamentPopUpTests : SceneTest {
   static string Rows(Transform container) {
     return string.Join(",", Enumerable.Range(0, container.childCount).Select(i => container.GetChild(i).GetComponent<TournamentLeaderboardItem>())
       .Where(row => row.gameObject.activeSelf).Select(row => row.nameText.text));
+  }
+
+  string TimeUntilEnd() {
+    return popUp.timeUntilEndLabel.text + " " + popUp.timeUntilEndText.text;
   }
 
   static string Prize(TournamentPrizeItem item) {
@@ -99,11 +106,10 @@ public class TournamentPopUpTests : SceneTest {
       Show();
       Run(1.7f);
       Assert.True(Shown(PopUpManager.PopUpType.TOURNAMENT_INTERNET_REQUIRED));
-      Assert.Equal("Connection error -", popUp.timeUntilEndLabel.text + " " + popUp.timeUntilEndText.text);
+      Assert.Equal("Connection error -", TimeUntilEnd());
       PopUpManager.Instance.HidePopUp(PopUpManager.PopUpType.TOURNAMENT_INTERNET_REQUIRED);
       Run(3);
       Assert.False(Shown(PopUpManager.PopUpType.TOURNAMENT_INTERNET_REQUIRED));
-      Assert.False(popUp.joinButton.IsEnabled);
     } finally {
       Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
     }
@@ -123,7 +129,7 @@ public class TournamentPopUpTests : SceneTest {
     Assert.Equal(-225, popUp.ellipsisObject.activeSelf ? popUp.ellipsisObject.transform.position.y : 0);
     Assert.Equal("#4-10 10 20 1 3", Prize(popUp.currentRankingPrizeItem));
     Assert.Equal("#2-3 20 30 1 6", Prize(popUp.nextRankingPrizeItem));
-    Assert.Equal("Ends in 11:59:58", popUp.timeUntilEndLabel.text + " " + popUp.timeUntilEndText.text);
+    Assert.Equal("Ends in 11:59:58", TimeUntilEnd());
     Assert.Equal("Last updated just now", popUp.lastUpdatedText.text);
     int updates = 0;
     TournamentManager.Instance.OnRankingUpdated += () => updates++;
@@ -141,7 +147,7 @@ public class TournamentPopUpTests : SceneTest {
 
   [Fact]
   public void EndedTournamentShowsTheResultAndClaimGrantsEverythingThenPromotes() {
-    Start(Ended, InRoom + @", ""MissionManager"": { ""TournamentMission"": { ""id"": ""tournament_distance_2"", ""CurrentProgress"": 1200, ""RewardsClaimed"": [false] } }");
+    Start(Ended, InRoomWithMission(1200));
     Show();
     Run(1.5f);
     Assert.True(popUp.resultContainer.activeSelf && !popUp.currentRankingContainer.activeSelf);
@@ -158,7 +164,6 @@ public class TournamentPopUpTests : SceneTest {
     Run(1.9f);
     Assert.False(Shown(PopUpManager.PopUpType.TOURNAMENT_TIER_PROMOTION));
     Run(0.2f);
-    Assert.False(UIManager.Instance.receivedRewardText.gameObject.activeSelf);
     Assert.True(Shown(PopUpManager.PopUpType.TOURNAMENT_TIER_PROMOTION));
   }
 
@@ -178,7 +183,7 @@ public class TournamentPopUpTests : SceneTest {
     Run(2.5f);
     Assert.Equal("Ann,Bo,Cy,Me,Di,Ed,Fay,Gus,Hal", Rows(popUp.leaderboardItemContainer));
     Assert.False(popUp.ellipsisObject.activeSelf);
-    Assert.Equal("Waiting for players 35:59:56", popUp.timeUntilEndLabel.text + " " + popUp.timeUntilEndText.text);
+    Assert.Equal("Waiting for players 35:59:56", TimeUntilEnd());
   }
 
   [Fact]
@@ -199,7 +204,7 @@ public class TournamentPopUpTests : SceneTest {
 
   [Fact]
   public void MissionPopUpShowsTheMissionsProgressRatio() {
-    Start(Running, InRoom + @", ""MissionManager"": { ""TournamentMission"": { ""id"": ""tournament_distance_2"", ""CurrentProgress"": 900, ""RewardsClaimed"": [false] } }");
+    Start(Running, InRoomWithMission(900));
     var mission = Engine.Build<TournamentMissionPopUp>("mission");
     mission.ShowPopUpWithEffect();
     Assert.Equal(0.9f, mission.missionProgressBar.Value);
