@@ -22,6 +22,8 @@ public static class Program {
     }
     Scene.Start(options);
     Host.Report();
+    // What the stand-ins received is printed as it happens, frame by frame.
+    Engine.Ticked += dt => Host.Report();
     for (int i = 0; i < steps.Count; i++) {
       string step = steps[i];
       string arg = step == "print" || i + 1 >= steps.Count ? null : steps[++i];
