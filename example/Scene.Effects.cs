@@ -15,8 +15,7 @@ public static partial class Scene {
     AddEffect<BurrowCrabBuyEffect>();
     BingoChestParticleFlyEffect chestFly = AddEffect<BingoChestParticleFlyEffect>(
       effect => effect.SetParams(new Vector3(300, 500, 0), Vector3.zero));
-    typeof(BingoChestParticleFlyEffect).GetField("particleSysArr", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-      .SetValue(chestFly, new[] { AddChild<ParticleSystem>(chestFly, "sparks"), AddChild<ParticleSystem>(chestFly, "trail") });
+    Set(chestFly, "particleSysArr", new[] { AddChild<ParticleSystem>(chestFly, "sparks"), AddChild<ParticleSystem>(chestFly, "trail") });
     // The butterfly path loop runs from the start, as in the scene.
     Engine.Build<PathTweenLoop>("PathTweenLoop").gameObject.SetActive(true);
   }
