@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using DG.Tweening;
 using UnityEngine;
 using Xunit;
@@ -13,6 +14,10 @@ public abstract class SceneTest : IDisposable {
 
   public void Dispose() {
     Clear();
+    // A test's save folder (see GameStartTests.StartGame) goes with it.
+    if (Application.persistentDataPath.Contains("game-test-") && Directory.Exists(Application.persistentDataPath)) {
+      Directory.Delete(Application.persistentDataPath, true);
+    }
   }
 
   static void Clear() {
