@@ -19,7 +19,6 @@ public static partial class Scene {
         effect.gameObject.SetActive(true);
       })
     };
-    ColorSettingManager.Instance.uiStatHighlightColor = new Color(1f, 0.85f, 0f);
     UIManager ui = UIManager.Instance;
     ui.receivedRewardText = AddChild<tk2dTextMesh>(ui, "receivedRewardText");
     ui.receivedRewardText.gameObject.SetActive(false);
@@ -30,10 +29,9 @@ public static partial class Scene {
     ButterflyMilestoneEventPopUp popUp = AddPopUp<ButterflyMilestoneEventPopUp>();
     var prefabs = new GameObject("Prefabs");
     prefabs.SetActive(false);
-    Object.Destroy(popUp.missionItemPrefab);
-    Object.Destroy(popUp.missionItemEndlessPrefab);
-    popUp.missionItemPrefab = Engine.Build<EventMissionItem>("EventMissionItem", prefabs.transform).gameObject;
-    popUp.missionItemEndlessPrefab = Engine.Build<EventMissionEndlessItem>("EventMissionEndlessItem", prefabs.transform).gameObject;
+    popUp.missionItemPrefab = Prefab(popUp.missionItemPrefab, Engine.Build<EventMissionItem>("EventMissionItem", prefabs.transform).gameObject);
+    popUp.missionItemEndlessPrefab = Prefab(popUp.missionItemEndlessPrefab,
+      Engine.Build<EventMissionEndlessItem>("EventMissionEndlessItem", prefabs.transform).gameObject);
     popUp.endlessSideButton.popupTitle = "Endless rounds";
     popUp.endlessSideButton.popupDesc = "After the last reward the rounds go on.";
     popUp.endlessSideButton.miniPopup.gameObject.SetActive(false);

@@ -23,7 +23,9 @@ public static partial class Scene {
     coins.goldCoinIcon.localPosition = new Vector3(-250, 600, 0);
     coins.goldText.text = "0";
     coins.gameObject.SetActive(true);
-    new GameObject("ColorSettingManager").AddComponent<ColorSettingManager>().uiNameColor = new Color(1, 0.8f, 0.2f);
+    var colors = new GameObject("ColorSettingManager").AddComponent<ColorSettingManager>();
+    colors.uiNameColor = new Color(1, 0.8f, 0.2f);
+    colors.uiStatHighlightColor = new Color(0.3f, 1, 0.3f);
     new GameObject("UIManager").AddComponent<UIManager>();
 
     EvmevanCrabBuyEffect crab = AddEffect<EvmevanCrabBuyEffect>();

@@ -37,7 +37,6 @@ public static partial class Scene {
       AddPopUp<PopUp>(type);
     }
 
-    ColorSettingManager.Instance.uiStatHighlightColor = new Color(0.3f, 1, 0.3f);
   }
 
   /// <summary>

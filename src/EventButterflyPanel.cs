@@ -25,7 +25,6 @@ public class EventButterflyPanel : MonoBehaviour {
   }
 
   public void OnHidePopUp() {
-    explanationObject.SetActive(false);
     butterflyAnimator.Play("Idle");
   }
 }

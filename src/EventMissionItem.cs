@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// A row of the butterfly event's ladder: its target, its reward and its claim button. The claim
-/// button takes clicks in every state but claimed; the pop-up checks the progress itself.
+/// button takes clicks only while the reward is available; the pop-up checks the progress too.
 /// </summary>
 public class EventMissionItem : MonoBehaviour {
   public event Action<EventMissionItem> OnClaimButtonClicked;
@@ -14,7 +14,7 @@ public class EventMissionItem : MonoBehaviour {
   public tk2dTextMesh claimText;
 
   BasicMiniPopupController miniPopupController;
-  bool isClaimed;
+  bool isAvailable;
 
   /// <summary>
   /// The index of the row's target and reward in the mission.
@@ -38,11 +38,11 @@ public class EventMissionItem : MonoBehaviour {
   }
 
   public void SetStateAvailable() {
-    SetState(false, "ui_text_claim");
+    SetState(true, "ui_text_claim");
   }
 
   public void SetStateClaimed() {
-    SetState(true, "ui_text_claimed");
+    SetState(false, "ui_text_claimed");
   }
 
   protected void SetData(RewardItemData reward, int target, int rewardIndex) {
@@ -51,14 +51,14 @@ public class EventMissionItem : MonoBehaviour {
     rewardText.SetText(RewardManager.GetRewardText(reward));
   }
 
-  void SetState(bool claimed, string claimTextKey) {
-    isClaimed = claimed;
+  void SetState(bool available, string claimTextKey) {
+    isAvailable = available;
     claimText.SetLanguageText(claimTextKey, "Game");
   }
 
   void ClaimButtonClickHandler() {
     miniPopupController.CloseAllPopup();
-    if (!isClaimed && OnClaimButtonClicked != null) {
+    if (isAvailable && OnClaimButtonClicked != null) {
       OnClaimButtonClicked(this);
     }
   }

@@ -12,6 +12,7 @@ public class UIManager : MonoSingleton<UIManager> {
   public RewardConfirmPopUp eventInstantChestPopUp;
   public RewardConfirmPopUp dynamicRewardPopUp;
   public GameObject butterflyEventButton;
+  int receivedTextsShown;
 
   /// <summary>
   /// False while an effect blocks the back button.
@@ -24,17 +25,8 @@ public class UIManager : MonoSingleton<UIManager> {
   /// </summary>
   public void ShowReceiveRewardGravityEffect(int gemAmount, int gemIconCount, List<CrystalData> crystalDataList, int skillPointAmount,
     int trophyAmount, int chestAmount, Action onComplete, Vector3 position, int eventChestAmount = 0) {
-    receivedRewardText.SetText(GetReceivedText(gemAmount, skillPointAmount, crystalDataList == null ? 0 : crystalDataList.Count,
-      trophyAmount, chestAmount, eventChestAmount));
-    receivedRewardText.transform.localPosition = position + new Vector3(0f, 200f, 0f);
-    receivedRewardText.gameObject.SetActive(true);
-    DOTween.Sequence()
-      .Append(receivedRewardText.transform.DOLocalMoveY(position.y, 0.5f).SetEase(Ease.InQuad))
-      .AppendInterval(1f)
-      .AppendCallback(() => {
-        receivedRewardText.gameObject.SetActive(false);
-        onComplete();
-      });
+    ShowReceivedText(GetReceivedText(gemAmount, skillPointAmount, crystalDataList == null ? 0 : crystalDataList.Count,
+      trophyAmount, chestAmount, eventChestAmount), position + new Vector3(0f, 200f, 0f), position.y, 1f, onComplete);
   }
 
   /// <summary>
@@ -43,15 +35,29 @@ public class UIManager : MonoSingleton<UIManager> {
   /// </summary>
   public void ShowReceiveTournamentRewardEffect(int gemAmount, int gemIconCount, List<CrystalData> crystalDataList, int skillPointAmount,
     int trophyAmount, Action onComplete = null) {
-    receivedRewardText.SetText(GetReceivedText(gemAmount, skillPointAmount, crystalDataList.Count, trophyAmount, 0, 0));
-    receivedRewardText.transform.localPosition = Vector3.zero;
+    ShowReceivedText(GetReceivedText(gemAmount, skillPointAmount, crystalDataList.Count, trophyAmount, 0, 0), Vector3.zero, 0f, 1.5f, onComplete);
+  }
+
+  /// <summary>
+  /// Shows text from start, falling to endY in 0.5 s; holdTime later it hides, unless a newer text
+  /// has replaced it, and onComplete is called.
+  /// </summary>
+  void ShowReceivedText(string text, Vector3 start, float endY, float holdTime, Action onComplete) {
+    int shown = ++receivedTextsShown;
+    receivedRewardText.SetText(text);
+    receivedRewardText.transform.localPosition = start;
     receivedRewardText.gameObject.SetActive(true);
-    DOVirtual.DelayedCall(2f, () => {
-      receivedRewardText.gameObject.SetActive(false);
-      if (onComplete != null) {
-        onComplete();
-      }
-    });
+    DOTween.Sequence()
+      .Append(receivedRewardText.transform.DOLocalMoveY(endY, 0.5f).SetEase(Ease.InQuad))
+      .AppendInterval(holdTime)
+      .AppendCallback(() => {
+        if (shown == receivedTextsShown) {
+          receivedRewardText.gameObject.SetActive(false);
+        }
+        if (onComplete != null) {
+          onComplete();
+        }
+      });
   }
 
   /// <summary>
