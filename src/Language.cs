@@ -1,7 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
-using Newtonsoft.Json;
 
 /// <summary>
 /// The localised texts, one sheet a file in Resources (Resources/Game.json for the sheet "Game").
@@ -15,9 +12,7 @@ public static class Language {
   public static string Get(string key, string sheet = "Game") {
     Dictionary<string, string> texts;
     if (!sheets.TryGetValue(sheet, out texts)) {
-      string path = Path.Combine(AppContext.BaseDirectory, "Resources", sheet + ".json");
-      texts = File.Exists(path) ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(path)) : new Dictionary<string, string>();
-      sheets[sheet] = texts;
+      texts = sheets[sheet] = JsonResources.Load<Dictionary<string, string>>(sheet);
     }
     string text;
     return texts.TryGetValue(key, out text) ? text : key;

@@ -24,18 +24,18 @@ public class MissionManager : MonoSingleton<MissionManager> {
   public Mission TournamentMission {
     get {
       Mission mission = SaveData.TournamentMission;
-      if (mission != null && mission.Data == null) {
-        mission.Data = TournamentMissions.First(data => data.id == mission.id);
-      }
-      return mission;
+      return mission == null ? null : WithData(mission, TournamentMissions.First(data => data.id == mission.id));
     }
   }
 
   /// <summary>
   /// Starts the mission of the tournament of that date: each date picks one of the settings' missions.
+  /// It counts the tournament's distance from the progress the server already has.
   /// </summary>
   public void CreateTournamentMission(DateTime tournamentDate) {
-    SaveData.TournamentMission = new Mission(TournamentMissions[tournamentDate.DayOfYear % TournamentMissions.Length]);
+    SaveData.TournamentMission = new Mission(TournamentMissions[tournamentDate.DayOfYear % TournamentMissions.Length]) {
+      CurrentProgress = SaveGameSystem.Instance.Data.TournamentManager.UploadedProgress
+    };
   }
 
   public void RemoveTournamentMission() {
@@ -47,27 +47,34 @@ public class MissionManager : MonoSingleton<MissionManager> {
   /// its progress and claims from the save (a new mission when the save has none).
   /// </summary>
   public Mission FairyEventMission {
-    get { return SaveData.FairyEventMission = WithData(SaveData.FairyEventMission, "FairyEventMission"); }
+    get { return SaveData.FairyEventMission = WithData(SaveData.FairyEventMission, FairyEventMissionData("FairyEventMission")); }
   }
 
   /// <summary>
   /// The butterfly event's endless rounds, which follow the ladder once it is complete.
   /// </summary>
   public Mission FairyEventEndlessMission {
-    get { return SaveData.FairyEventEndlessMission = WithData(SaveData.FairyEventEndlessMission, "FairyEventEndlessMission"); }
+    get { return SaveData.FairyEventEndlessMission = WithData(SaveData.FairyEventEndlessMission, FairyEventMissionData("FairyEventEndlessMission")); }
   }
 
-  Mission WithData(Mission mission, string name) {
+  MissionData FairyEventMissionData(string name) {
     if (fairyEventMissions == null) {
       fairyEventMissions = JsonResources.Load<Dictionary<string, MissionData>>("FairyEventMissionData");
     }
-    MissionData data = fairyEventMissions[name];
+    return fairyEventMissions[name];
+  }
+
+  /// <summary>
+  /// The saved mission over its settings, a new one when none is saved; saved claims missing or of
+  /// another length are fitted to the targets.
+  /// </summary>
+  static Mission WithData(Mission mission, MissionData data) {
     if (mission == null) {
       return new Mission(data);
     }
     mission.Data = data;
-    if (mission.RewardsClaimed == null) {
-      mission.RewardsClaimed = new bool[data.targets.Length];
+    if (mission.RewardsClaimed == null || mission.RewardsClaimed.Length != data.targets.Length) {
+      Array.Resize(ref mission.RewardsClaimed, data.targets.Length);
     }
     return mission;
   }
@@ -98,10 +105,10 @@ public class MissionManager : MonoSingleton<MissionManager> {
     }
 
     /// <summary>
-    /// The claimed rounds, kept below the number of targets.
+    /// The claimed rounds, kept below the number of targets and of rewards.
     /// </summary>
     public int CompletedRounds {
-      get { return Math.Min(RewardsClaimed.Count(claimed => claimed), Data.targets.Length - 1); }
+      get { return Math.Min(RewardsClaimed.Count(claimed => claimed), Math.Min(Data.targets.Length, Data.rewards.Length) - 1); }
     }
 
     /// <summary>

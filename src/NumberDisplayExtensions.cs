@@ -1,3 +1,5 @@
+using System;
+
 /// <summary>
 /// How the game shows big amounts.
 /// </summary>
@@ -10,7 +12,7 @@ public static class NumberDisplayExtensions {
   /// </summary>
   public static string ToGameDisplayString(this double value) {
     int index = 0;
-    while (value >= 1000 && index < suffixes.Length - 1) {
+    while (Math.Round(value, 2) >= 1000 && index < suffixes.Length - 1) {
       value /= 1000;
       index++;
     }

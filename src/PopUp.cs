@@ -84,9 +84,12 @@ public class PopUp : MonoBehaviour {
   }
 
   /// <summary>
-  /// Hides the pop-up; the pop-up manager brings the one beneath it back to the front.
+  /// Hides the pop-up, stopping a scale-in or button enabling still to come; the pop-up manager
+  /// brings the one beneath it back to the front.
   /// </summary>
   public virtual void HidePopUp(bool isSilent = false) {
+    transform.DOKill();
+    CancelInvoke();
     currentState = State.Closed;
     gameObject.SetActive(false);
     if (MonoSingleton<PopUpManager>.isInstanceReady) {

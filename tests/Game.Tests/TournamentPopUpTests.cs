@@ -142,7 +142,8 @@ public class TournamentPopUpTests : SceneTest {
 
     popUp.HidePopUp();
     Show();
-    Assert.Equal(250f / 2000, popUp.missionProgressBar.Value);
+    // The mission counts from the 900 the server had when it was created.
+    Assert.Equal(900f / 2000, popUp.missionProgressBar.Value);
   }
 
   [Fact]
