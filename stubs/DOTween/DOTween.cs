@@ -49,19 +49,11 @@ namespace DG.Tweening {
       t.onStartup = () => {
         start = get();
         if (t.isRelative) to = start + end;
-        else if (angles) to = start + new Vector3(DeltaAngle(start.x, end.x), DeltaAngle(start.y, end.y), DeltaAngle(start.z, end.z));
+        else if (angles) to = start + new Vector3(Mathf.DeltaAngle(start.x, end.x), Mathf.DeltaAngle(start.y, end.y), Mathf.DeltaAngle(start.z, end.z));
         change = to - start;
       };
       t.onApply = (e, n) => set(n == 0 && e == 1f ? to : n == 0 && e == 0f ? start : start + change * (n + e));
       return t;
-    }
-
-    /// <summary>The signed difference from a to b in degrees, in [-180, 180).</summary>
-    static float DeltaAngle(float a, float b) {
-      float d = (b - a) % 360f;
-      if (d >= 180f) d -= 360f;
-      if (d < -180f) d += 360f;
-      return d;
     }
   }
 

@@ -17,7 +17,8 @@ namespace UnityEngine {
 
   /// <summary>The host's side of the engine: the frame step and the scene builder.</summary>
   public static class Engine {
-    internal struct PendingInvoke { public MonoBehaviour target; public string method; public float due; }
+    internal class PendingInvoke { public MonoBehaviour target; public string method; public float due; }
+    internal static int frame;
     internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
     internal static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
 
@@ -27,6 +28,7 @@ namespace UnityEngine {
     /// <summary>One frame: advances time by dt, then runs Start and Update of every active and
     /// enabled script, the coroutines whose wait is over, the Invokes that are due, and Ticked.</summary>
     public static void Step(float dt) {
+      frame++;
       Time.deltaTime = dt;
       Time.time += dt;
       foreach (MonoBehaviour mb in Behaviours()) {
@@ -34,17 +36,15 @@ namespace UnityEngine {
         if (!mb.started) { mb.started = true; mb.Send("Start"); }
         mb.Send("Update");
       }
+      // A coroutine started in this frame goes on in the next one, as in the engine.
       foreach (Coroutine c in coroutines.ToArray()) {
-        if (!coroutines.Contains(c) || c.Waiting) continue;
+        if (c.startFrame == frame || !coroutines.Contains(c) || c.Waiting) continue;
         c.Advance();
         if (c.Done) coroutines.Remove(c);
       }
       foreach (PendingInvoke i in invokes.Where(i => i.due <= Time.time).ToArray()) {
         invokes.Remove(i);
-        if (i.target != null) {
-          i.target.GetType().GetMethod(i.method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            .Invoke(i.target, null);
-        }
+        if (i.target != null) i.target.Send(i.method);
       }
       if (Ticked != null) Ticked(dt);
     }

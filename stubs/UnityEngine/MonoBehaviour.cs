@@ -64,6 +64,7 @@ namespace UnityEngine {
   /// <summary>A running coroutine: a stack of routines, the top one running.</summary>
   public sealed class Coroutine {
     internal readonly MonoBehaviour owner;
+    internal readonly int startFrame = Engine.frame;
     readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
     object waitingOn;
 
@@ -77,9 +78,7 @@ namespace UnityEngine {
     internal bool Waiting {
       get {
         var custom = waitingOn as CustomYieldInstruction;
-        if (custom != null) return custom.keepWaiting;
-        var other = waitingOn as Coroutine;
-        return other != null && !other.Done;
+        return custom != null && custom.keepWaiting;
       }
     }
 

@@ -27,31 +27,23 @@ namespace UnityEngine {
     public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
     public override string ToString() { return name; }
 
-    /// <summary>Clones a GameObject (or the object of a Component) with its children and components;
-    /// references inside the copy that pointed into the original point at the copy.</summary>
-    public static T Instantiate<T>(T original) where T : Object {
+    /// <summary>Clones a GameObject (or the object of a Component) with its children and components,
+    /// under parent with its local position kept; references inside the copy that pointed into the
+    /// original point at the copy. The copy's scripts wake when it is active in the hierarchy.</summary>
+    public static T Instantiate<T>(T original, Transform parent = null) where T : Object {
       GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
       var map = new Dictionary<Object, Object>();
-      GameObject copy = CloneObjects(source, null, map);
+      GameObject copy = CloneObjects(source, parent, map);
       foreach (var pair in map) {
         if (pair.Key is Component) CopyFields((Component)pair.Key, (Component)pair.Value, map);
       }
       copy.name = source.name + "(Clone)";
-      var states = new Dictionary<GameObject, bool>();
-      copy.CollectStates(states);
-      foreach (GameObject go in states.Keys) go.RunActivation(false);
+      copy.Propagate();
       return (T)map[original];
-    }
-
-    public static T Instantiate<T>(T original, Transform parent) where T : Object {
-      T copy = Instantiate(original);
-      (copy as GameObject ?? ((Component)(Object)copy).gameObject).transform.SetParent(parent);
-      return copy;
     }
 
     static GameObject CloneObjects(GameObject source, Transform parent, Dictionary<Object, Object> map) {
       var copy = new GameObject(source.name, false);
-      copy.activeSelf = source.activeSelf;
       map[source] = copy;
       map[source.transform] = copy.transform;
       if (parent != null) copy.transform.SetParent(parent, false);
@@ -63,6 +55,7 @@ namespace UnityEngine {
         map[c] = clone;
       }
       foreach (Transform child in source.transform.children) CloneObjects(child.gameObject, copy.transform, map);
+      copy.activeSelf = source.activeSelf;
       return copy;
     }
 
@@ -72,7 +65,9 @@ namespace UnityEngine {
         c.localPosition = t.localPosition; c.localScale = t.localScale; c.localEulerAngles = t.localEulerAngles;
         return;
       }
+      // MonoBehaviour's own fields are the engine's (awoken, started): a copy wakes on its own.
       for (Type type = from.GetType(); type != typeof(Component); type = type.BaseType) {
+        if (type == typeof(MonoBehaviour)) continue;
         foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
           if (f.FieldType.IsSubclassOf(typeof(Delegate))) continue;
           f.SetValue(to, Remap(f.GetValue(from), map));
@@ -99,20 +94,13 @@ namespace UnityEngine {
       return value;
     }
 
-    /// <summary>Destroys a GameObject with its children (OnDisable, then OnDestroy), or one component.</summary>
+    /// <summary>Destroys a GameObject with its children (OnDisable, then OnDestroy).</summary>
     public static void Destroy(Object obj) {
       if (obj == null) return;
-      var go = obj as GameObject;
-      if (go != null) {
-        if (go.activeInHierarchy) go.SetActive(false);
-        go.DestroyTree();
-        go.transform.SetParent(null, false);
-        return;
-      }
-      var component = (Component)obj;
-      if (component is MonoBehaviour) ((MonoBehaviour)component).DestroyBehaviour();
-      component.gameObject.components.Remove(component);
-      component.destroyed = true;
+      var go = (GameObject)obj;
+      if (go.activeInHierarchy) go.SetActive(false);
+      go.DestroyTree();
+      go.transform.SetParent(null, false);
     }
 
     /// <summary>The first live object of type T, active or not.</summary>
@@ -129,16 +117,16 @@ namespace UnityEngine {
   public sealed class GameObject : Object {
     internal static readonly List<GameObject> all = new List<GameObject>();
     internal readonly List<Component> components = new List<Component>();
+    bool wasActive;
     public bool activeSelf { get; internal set; }
     public Transform transform { get; private set; }
     public GameObject gameObject { get { return this; } }
 
-    public GameObject() : this("New Game Object") { }
     public GameObject(string name) : this(name, true) { }
 
     internal GameObject(string name, bool active) {
       this.name = name;
-      activeSelf = active;
+      activeSelf = wasActive = active;
       transform = new Transform { gameObject = this, name = name };
       components.Add(transform);
       all.Add(this);
@@ -180,28 +168,24 @@ namespace UnityEngine {
     /// active in the hierarchy get Awake/OnEnable or OnDisable.</summary>
     public void SetActive(bool value) {
       if (value == activeSelf) return;
-      var before = new Dictionary<GameObject, bool>();
-      CollectStates(before);
       activeSelf = value;
-      foreach (var pair in before) pair.Key.RunActivation(pair.Value);
+      Propagate();
     }
 
-    internal void CollectStates(Dictionary<GameObject, bool> states) {
-      states[this] = activeInHierarchy;
-      foreach (Transform child in transform.children) child.gameObject.CollectStates(states);
-    }
-
-    internal void RunActivation(bool wasActive) {
+    /// <summary>Runs the activation messages of this object and those below it whose activeInHierarchy
+    /// changed since the last time; a change made from inside a message is not run twice.</summary>
+    internal void Propagate() {
       bool now = activeInHierarchy;
-      if (now != wasActive) {
-        foreach (Component c in components.ToArray()) {
-          var particles = c as ParticleSystem;
-          if (particles != null && now && particles.playOnAwake) particles.Play();
-          var mb = c as MonoBehaviour;
-          if (mb == null) continue;
-          if (now) mb.Activate(); else mb.Deactivate();
-        }
+      if (now == wasActive) return;
+      wasActive = now;
+      foreach (Component c in components.ToArray()) {
+        var particles = c as ParticleSystem;
+        if (particles != null && now && particles.playOnAwake) particles.Play();
+        var mb = c as MonoBehaviour;
+        if (mb == null) continue;
+        if (now) mb.Activate(); else mb.Deactivate();
       }
+      foreach (Transform child in transform.children.ToArray()) child.gameObject.Propagate();
     }
 
     internal void DestroyTree() {
@@ -278,13 +262,11 @@ namespace UnityEngine {
     public void SetParent(Transform newParent, bool worldPositionStays) {
       if (parent == newParent) return;
       Vector3 world = position;
-      var before = new Dictionary<GameObject, bool>();
-      gameObject.CollectStates(before);
       if (parent != null) parent.children.Remove(this);
       parent = newParent;
       if (newParent != null) newParent.children.Add(this);
       if (worldPositionStays) position = world;
-      if (!destroyed) foreach (var pair in before) pair.Key.RunActivation(pair.Value);
+      if (!destroyed) gameObject.Propagate();
     }
   }
 }
