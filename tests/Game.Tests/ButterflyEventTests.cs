@@ -47,10 +47,6 @@ public class ButterflyEventTests : SceneTest {
     return popUp;
   }
 
-  static void Click(SpriteButton button) {
-    button.GetComponent<tk2dUIItem>().SimulateClick();
-  }
-
   [Fact]
   public void ShowShowsEachRowByProgressAndClaimsTheIndicatorAndTheTimeLeftAndSendsTheUniqueEventsOnceEver() {
     Start(1, 0, 250, 1);

@@ -1,15 +1,8 @@
-using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using Xunit;
 
 public class EffectTests : SceneTest {
-  readonly List<string> calls = new List<string>();
-
-  void Play(VisualEffect effect) {
-    effect.PlayEffect(() => calls.Add("complete"), () => calls.Add("trigger"));
-  }
-
   [Fact]
   public void BloodEffectScalesInFadesOutAndDeactivates() {
     var effect = Engine.Build<BloodEffect>("blood");
@@ -108,8 +101,7 @@ public class EffectTests : SceneTest {
     var effect = Engine.Build<BingoChestParticleFlyEffect>("fly");
     var particles = new GameObject("sparks").AddComponent<ParticleSystem>();
     particles.transform.SetParent(effect.transform, false);
-    typeof(BingoChestParticleFlyEffect).GetField("particleSysArr", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-      .SetValue(effect, new[] { particles });
+    SetField(effect, "particleSysArr", new[] { particles });
     effect.SetParams(new Vector3(300, 500, 0), new Vector3(10, 20, 0));
     Assert.Equal(new Vector3(10, 20, 0), effect.transform.position);
     Play(effect);

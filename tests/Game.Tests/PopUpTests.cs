@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Services;
 using UnityEngine;
 using Xunit;
@@ -8,10 +7,6 @@ public class PopUpTests : SceneTest {
   static string[] Texts(PopUp popUp) {
     return popUp.GetType().GetFields().Where(f => f.FieldType == typeof(tk2dTextMesh))
       .Select(f => ((tk2dTextMesh)f.GetValue(popUp)).text).ToArray();
-  }
-
-  static void Click(SpriteButton button) {
-    button.GetComponent<tk2dUIItem>().SimulateClick();
   }
 
   [Fact]
@@ -39,8 +34,8 @@ public class PopUpTests : SceneTest {
   [Fact]
   public void ShowWithEffectScalesInThenOpensAndEnablesTheButtonsAfterTheDelay() {
     var popUp = Engine.Build<PopUp>("popUp");
-    typeof(PopUp).GetField("delayButtonsEnabling", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(popUp, true);
-    typeof(PopUp).GetField("delayDuration", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(popUp, 1f);
+    SetField(popUp, "delayButtonsEnabling", true);
+    SetField(popUp, "delayDuration", 1f);
     int shown = 0;
     popUp.OnPopUpShown += () => shown++;
     new GameObject("AudioManager").AddComponent<AudioManager>();

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using DG.Tweening;
 using UnityEngine;
 using Xunit;
@@ -28,5 +30,25 @@ public abstract class SceneTest : IDisposable {
 
   protected static void Run(float seconds) {
     Engine.Run(seconds);
+  }
+
+  // The calls of the handlers of the effects played with Play.
+  protected readonly List<string> calls = new List<string>();
+
+  protected void Play(VisualEffect effect) {
+    effect.PlayEffect(() => calls.Add("complete"), () => calls.Add("trigger"));
+  }
+
+  protected static void Click(SpriteButton button) {
+    button.GetComponent<tk2dUIItem>().SimulateClick();
+  }
+
+  // A scene's private serialized field, as the scene sets it.
+  protected static T Field<T>(object target, string name) {
+    return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+  }
+
+  protected static void SetField(object target, string name, object value) {
+    target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
   }
 }

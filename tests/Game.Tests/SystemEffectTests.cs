@@ -1,16 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class SystemEffectTests : SceneTest {
-  readonly List<string> calls = new List<string>();
   tk2dSpriteCollectionData art;
-
-  void Play(VisualEffect effect) {
-    effect.PlayEffect(() => calls.Add("complete"), () => calls.Add("trigger"));
-  }
 
   tk2dSpriteData Art(string name) {
     if (art == null) art = new GameObject("art").AddComponent<tk2dSpriteCollectionData>();
@@ -31,14 +25,6 @@ public class SystemEffectTests : SceneTest {
 
   static List<GameObject> Active(ObjectPool pool) {
     return Enumerable.Range(0, pool.transform.childCount).Select(i => pool.transform.GetChild(i).gameObject).Where(go => go.activeSelf).ToList();
-  }
-
-  static T Field<T>(object target, string name) {
-    return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
-  }
-
-  static void SetField(object target, string name, object value) {
-    target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
   }
 
   [Fact]

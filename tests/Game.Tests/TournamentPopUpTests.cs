@@ -49,10 +49,6 @@ public class TournamentPopUpTests : SceneTest {
     PopUpManager.Instance.ShowPopUp(PopUpManager.PopUpType.TOURNAMENT, false, false);
   }
 
-  static void Click(SpriteButton button) {
-    button.GetComponent<tk2dUIItem>().SimulateClick();
-  }
-
   static bool Shown(PopUpManager.PopUpType type) {
     return PopUpManager.Instance.GetPopUp(type).gameObject.activeSelf;
   }
