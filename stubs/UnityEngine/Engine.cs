@@ -108,9 +108,15 @@ namespace UnityEngine {
     /// <summary>The type itself, or for an abstract type its concrete subclass with the shortest name.</summary>
     static Type Concrete(Type type) {
       if (!type.IsAbstract) return type;
-      return AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
-        .Where(t => t.IsSubclassOf(type) && !t.IsAbstract).OrderBy(t => t.Name.Length).ThenBy(t => t.Name).First();
+      Type concrete;
+      if (!concreteTypes.TryGetValue(type, out concrete)) {
+        concrete = concreteTypes[type] = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
+          .Where(t => t.IsSubclassOf(type) && !t.IsAbstract).OrderBy(t => t.Name.Length).ThenBy(t => t.Name).First();
+      }
+      return concrete;
     }
+
+    static readonly Dictionary<Type, Type> concreteTypes = new Dictionary<Type, Type>();
   }
 
   /// <summary>What the device tells the game about itself.</summary>

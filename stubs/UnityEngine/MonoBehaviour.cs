@@ -10,7 +10,7 @@ namespace UnityEngine {
 
   /// <summary>The base of the game's scripts.</summary>
   public class MonoBehaviour : Behaviour {
-    static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
+    static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
     internal bool awoken, started;
 
     /// <summary>Runs the routine now up to its first yield, then from the frame step.</summary>
@@ -49,7 +49,7 @@ namespace UnityEngine {
 
     /// <summary>Calls a message method by name (any visibility, no parameters) when the script has one.</summary>
     internal void Send(string message) {
-      string key = GetType().FullName + "." + message;
+      var key = (GetType(), message);
       MethodInfo method;
       if (!messages.TryGetValue(key, out method)) {
         for (Type type = GetType(); method == null && type != typeof(MonoBehaviour); type = type.BaseType) {
