@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -8,17 +7,8 @@ using UnityEngine;
 public static partial class Scene {
   static void BuildButterfly() {
     EffectsManager effectsManager = new GameObject("EffectsManager").AddComponent<EffectsManager>();
-    // Played alone, each is shown first, as EffectsManager does.
     effectsManager.sceneEffects = new VisualEffect[] {
-      AddEffect<EasterEventRewardEffect>(effect => {
-        effect.gemAmount = 50;
-        effect.gameObject.SetActive(true);
-      }),
-      AddEffect<CapBurstingChestEffect>(effect => {
-        effect.SetCrystalDataList(new List<CrystalData> { new CrystalData(), new CrystalData() });
-        effect.gameObject.SetActive(true);
-      })
-    };
+      Engine.Build<EasterEventRewardEffect>("EasterEventRewardEffect"), Engine.Build<CapBurstingChestEffect>("CapBurstingChestEffect") };
     UIManager ui = UIManager.Instance;
     ui.receivedRewardText = AddChild<tk2dTextMesh>(ui, "receivedRewardText");
     ui.receivedRewardText.gameObject.SetActive(false);
@@ -32,6 +22,7 @@ public static partial class Scene {
     popUp.missionItemPrefab = Prefab(popUp.missionItemPrefab, Engine.Build<EventMissionItem>("EventMissionItem", prefabs.transform).gameObject);
     popUp.missionItemEndlessPrefab = Prefab(popUp.missionItemEndlessPrefab,
       Engine.Build<EventMissionEndlessItem>("EventMissionEndlessItem", prefabs.transform).gameObject);
+    popUp.rewardsScrollableArea.VisibleAreaLength = 540f;
     popUp.endlessSideButton.popupTitle = "Endless rounds";
     popUp.endlessSideButton.popupDesc = "After the last reward the rounds go on.";
     popUp.endlessSideButton.miniPopup.gameObject.SetActive(false);

@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// The daily dungeon; here only the container of its reward type.
+/// The daily dungeon, whose boss gives rewards when it is killed.
 /// </summary>
 public class DailyDungeonManager {
   /// <summary>

@@ -20,25 +20,12 @@ public class EffectsManager : MonoSingleton<EffectsManager> {
   }
 
   /// <summary>
-  /// Plays the scene's effect, moved under parent and to position and scale where they are given,
-  /// with sound where it is given. The effect's object shows while it plays and hides when it
-  /// completes, unless keepActive.
+  /// Plays the scene's effect where it stands in the scene. The effect's object shows while it plays
+  /// and hides when it completes, unless keepActive.
   /// </summary>
   public void PlayEffect(Effects effect, Transform parent, Vector3? position, Vector3? scale, Audio? sound, bool keepActive,
     Action onCompleteHandler, Action onTriggerHandler) {
     VisualEffect sceneEffect = GetSceneEffect(effect);
-    if (parent != null) {
-      sceneEffect.transform.SetParent(parent, false);
-    }
-    if (position.HasValue) {
-      sceneEffect.transform.localPosition = position.Value;
-    }
-    if (scale.HasValue) {
-      sceneEffect.transform.localScale = scale.Value;
-    }
-    if (sound.HasValue) {
-      MonoSingleton<AudioManager>.Instance.PlaySoundEffect(sound.Value);
-    }
     sceneEffect.gameObject.SetActive(true);
     sceneEffect.PlayEffect(() => {
       sceneEffect.gameObject.SetActive(keepActive);

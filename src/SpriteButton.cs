@@ -3,9 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// A button drawn as a sprite. Clicks reach it through the tk2dUIItem on the same object; while it
-/// is not enabled (IsEnabled false, or the component disabled) clicks are blocked, and IsEnabled
-/// false also greys the sprite.
+/// is not enabled (IsEnabled false, or the component disabled) clicks are blocked.
 /// </summary>
+[RequireComponent(typeof(tk2dUIItem))]
 public class SpriteButton : MonoBehaviour {
   public event Action OnClick;
 
@@ -23,7 +23,7 @@ public class SpriteButton : MonoBehaviour {
   }
 
   void Awake() {
-    uiItem = GetComponent<tk2dUIItem>() ?? gameObject.AddComponent<tk2dUIItem>();
+    uiItem = GetComponent<tk2dUIItem>();
     uiItem.OnClick += UIItemClickHandler;
     Refresh();
   }
@@ -39,10 +39,6 @@ public class SpriteButton : MonoBehaviour {
   void Refresh() {
     if (uiItem != null) {
       uiItem.enabled = enabled && isEnabled;
-    }
-    if (buttonSprite != null) {
-      float shade = isEnabled ? 1f : 0.5f;
-      buttonSprite.color = new Color(shade, shade, shade, buttonSprite.color.a);
     }
   }
 

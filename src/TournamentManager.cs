@@ -103,14 +103,6 @@ public class TournamentManager : MonoSingleton<TournamentManager> {
     get { return FormulaSettings.Instance.tournamentVars.defaultMaxPlayersPerRoom; }
   }
 
-  public bool HasValueForTournamentJoinStartTime {
-    get { return TournamentJoinStartTime != DateTime.MaxValue; }
-  }
-
-  public bool HasValueForTournamentJoinEndTime {
-    get { return TournamentJoinEndTime != DateTime.MaxValue; }
-  }
-
   public bool HasValueForTournamentPlayerEndTime {
     get { return TournamentPlayerEndTime != DateTime.MaxValue; }
   }

@@ -21,7 +21,7 @@ public class UIManager : MonoSingleton<UIManager> {
 
   /// <summary>
   /// Shows what was received falling into place at position; a second later it hides and onComplete
-  /// is called. The gem icons (gemIconCount) are art that is not drawn here.
+  /// is called. The text counts the gems; gemIconCount is not used.
   /// </summary>
   public void ShowReceiveRewardGravityEffect(int gemAmount, int gemIconCount, List<CrystalData> crystalDataList, int skillPointAmount,
     int trophyAmount, int chestAmount, Action onComplete, Vector3 position, int eventChestAmount = 0) {
@@ -31,7 +31,7 @@ public class UIManager : MonoSingleton<UIManager> {
 
   /// <summary>
   /// Shows the gems, crystals, skill points and trophies of a tournament prize for two seconds, then
-  /// calls onComplete. The gem icons (gemIconCount) are art that is not drawn here.
+  /// calls onComplete. The text counts the gems; gemIconCount is not used.
   /// </summary>
   public void ShowReceiveTournamentRewardEffect(int gemAmount, int gemIconCount, List<CrystalData> crystalDataList, int skillPointAmount,
     int trophyAmount, Action onComplete = null) {

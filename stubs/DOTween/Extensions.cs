@@ -64,9 +64,6 @@ namespace DG.Tweening {
     /// <summary>Tweens play on their own; this only returns t.</summary>
     public static T Play<T>(this T t) where T : Tween { return t; }
 
-    /// <summary>Not killed, and (for a free tween) not finished.</summary>
-    public static bool IsActive(this Tween t) { return t != null && t.active; }
-
     /// <summary>Length of all loops, without the delay (infinity when looping forever).</summary>
     public static float Duration(this Tween t) { return t.loops < 0 ? float.PositiveInfinity : t.duration * t.loops; }
   }

@@ -75,23 +75,27 @@ namespace UnityEngine {
   [AttributeUsage(AttributeTargets.Field)]
   public sealed class SerializeField : Attribute { }
 
+  /// <summary>A component that the engine adds with the script (see GameObject.AddComponent).</summary>
+  [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+  public sealed class RequireComponent : Attribute {
+    public readonly Type type;
+    public RequireComponent(Type type) { this.type = type; }
+  }
+
   [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
   public sealed class HeaderAttribute : Attribute {
-    public readonly string header;
-    public HeaderAttribute(string header) { this.header = header; }
+    public HeaderAttribute(string header) { }
   }
 
   [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
   public sealed class SpaceAttribute : Attribute {
-    public readonly float height;
-    public SpaceAttribute(float height) { this.height = height; }
+    public SpaceAttribute(float height) { }
   }
 }
 
 namespace UnityEngine.Serialization {
   [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
   public sealed class FormerlySerializedAsAttribute : Attribute {
-    public readonly string oldName;
-    public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
+    public FormerlySerializedAsAttribute(string oldName) { }
   }
 }

@@ -133,5 +133,5 @@ namespace UnityEngine {
     public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
   }
 
-  public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+  public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 }

@@ -10,7 +10,6 @@ namespace UnityEngine {
     public float x, y, z;
 
     public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-    public Vector3(float x, float y) : this(x, y, 0) { }
 
     public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
     public static Vector3 one { get { return new Vector3(1, 1, 1); } }
@@ -25,7 +24,6 @@ namespace UnityEngine {
 
     public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
     public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-    public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
     public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
     public static Vector3 operator *(float d, Vector3 a) { return a * d; }
     public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
@@ -35,7 +33,6 @@ namespace UnityEngine {
     public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
 
     public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
-    public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
     public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
     public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
@@ -46,9 +43,6 @@ namespace UnityEngine {
   [Serializable]
   public struct Vector2 {
     public float x, y;
-    public Vector2(float x, float y) { this.x = x; this.y = y; }
-    public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-    public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
     public override string ToString() { return string.Format("({0:0.##}, {1:0.##})", x, y); }
   }
 
@@ -98,9 +92,6 @@ namespace UnityEngine {
     public Color(float r, float g, float b) : this(r, g, b, 1) { }
 
     public static Color white { get { return new Color(1, 1, 1, 1); } }
-
-
-    public override string ToString() { return string.Format("RGBA({0:0.###}, {1:0.###}, {2:0.###}, {3:0.###})", r, g, b, a); }
   }
 
   /// <summary>Float maths.</summary>
@@ -109,9 +100,6 @@ namespace UnityEngine {
     public const float Deg2Rad = PI / 180f;
     public const float Rad2Deg = 180f / PI;
 
-    public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-    public static float Abs(float f) { return Math.Abs(f); }
-    public static float Sign(float f) { return f >= 0 ? 1 : -1; }
     public static float Max(float a, float b) { return Math.Max(a, b); }
     public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
     public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }

@@ -22,7 +22,6 @@ namespace UnityEngine {
       return ReferenceEquals(a, b);
     }
     public static bool operator !=(Object a, Object b) { return !(a == b); }
-    public static implicit operator bool(Object o) { return o != null; }
     public override bool Equals(object other) { return ReferenceEquals(this, other); }
     public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
     public override string ToString() { return name; }
@@ -138,7 +137,12 @@ namespace UnityEngine {
 
     public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
+    /// <summary>Adds a component of type, after the components its RequireComponent attributes name
+    /// that the object does not have yet.</summary>
     public Component AddComponent(Type type) {
+      foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true)) {
+        if (!components.Any(required.type.IsInstanceOfType)) AddComponent(required.type);
+      }
       var c = (Component)Activator.CreateInstance(type);
       c.gameObject = this;
       c.name = name;

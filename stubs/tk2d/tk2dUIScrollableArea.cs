@@ -7,8 +7,7 @@ public class tk2dUIScrollableArea : MonoBehaviour {
 
   public float ContentLength { get; set; }
 
-  /// <summary>540: the view of the game's scene (ButterflyMilestoneEventPopUp).</summary>
-  public float VisibleAreaLength { get; set; } = 540f;
+  public float VisibleAreaLength { get; set; }
 
   /// <summary>Scroll position from 0 (start) to 1 (end), clamped.</summary>
   public float Value { get { return percent; } set { percent = Mathf.Clamp01(value); } }

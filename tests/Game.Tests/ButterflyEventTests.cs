@@ -31,6 +31,7 @@ public class ButterflyEventTests : SceneTest {
     popUp.missionItemPrefab = Engine.Build<EventMissionItem>("item", prefabs.transform).gameObject;
     popUp.missionItemEndlessPrefab = Engine.Build<EventMissionEndlessItem>("endless", prefabs.transform).gameObject;
     popUp.miniPopupController.miniPopups = new[] { popUp.endlessSideButton.miniPopup };
+    popUp.rewardsScrollableArea.VisibleAreaLength = 540f;
     popUp.ShowPopUpWithEffect();
     Run(0.5f);
   }

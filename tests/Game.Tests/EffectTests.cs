@@ -1,3 +1,4 @@
+using System;
 using DG.Tweening;
 using UnityEngine;
 using Xunit;
@@ -21,7 +22,7 @@ public class EffectTests : SceneTest {
   [Fact]
   public void BingoLineCompleteFadesInAndOutThenCompletes() {
     var effect = Engine.Build<BingoLineCompleteEffect>("line");
-    effect.lineSprite.dimensions = new Vector2(10, 40);
+    effect.lineSprite.dimensions = new Vector2 { x = 10, y = 40 };
     effect.SetLength(300);
     Assert.Equal(300, effect.lineSprite.dimensions.x);
     Assert.Equal(40, effect.lineSprite.dimensions.y);
@@ -121,21 +122,22 @@ public class EffectTests : SceneTest {
   public void PathTweenLoopFollowsThePathAndStopsOnlyItsOwnTween() {
     var loop = Engine.Build<PathTweenLoop>("loop");
     Transform target = loop.tweenObject.transform;
-    var other = new GameObject("other").transform.DOLocalMoveY(100, 50);
+    Transform other = new GameObject("other").transform;
+    other.DOLocalMoveY(100, 50);
     loop.gameObject.SetActive(true);
     Assert.Equal(100, target.localPosition.y);
-    Assert.Equal(450, Mathf.Abs(target.localPosition.x));
-    float side = Mathf.Sign(target.localPosition.x);
+    Assert.Equal(450, Math.Abs(target.localPosition.x));
+    int side = Math.Sign(target.localPosition.x);
     Run(1);
     // Heading down to the second point, facing the way it moves.
     Vector3 before = target.localPosition;
     Run(1f / 30);
     Vector3 step = target.localPosition - before;
-    Assert.True(step.y < 0 && Mathf.Sign(-step.x) == side);
-    float heading = Mathf.Atan2(step.y, step.x) * Mathf.Rad2Deg;
-    Assert.InRange(Mathf.Abs(Mathf.DeltaAngle(heading, target.localEulerAngles.z)), 0, 5);
+    Assert.True(step.y < 0 && Math.Sign(-step.x) == side);
+    float heading = MathF.Atan2(step.y, step.x) * Mathf.Rad2Deg;
+    Assert.InRange(Math.Abs(Mathf.DeltaAngle(heading, target.localEulerAngles.z)), 0, 5);
     loop.gameObject.SetActive(false);
     Assert.False(DOTween.IsTweening(loop));
-    Assert.True(other.IsActive());
+    Assert.True(DOTween.IsTweening(other));
   }
 }

@@ -53,21 +53,4 @@ public class PopUpTests : SceneTest {
     Click(popUp.closeButton);
     Assert.False(popUp.gameObject.activeSelf);
   }
-
-  [Fact]
-  public void DisabledSpriteButtonIsGreyAndTakesNoClicks() {
-    var button = Engine.Build<SpriteButton>("button");
-    button.gameObject.SetActive(true);
-    int clicks = 0;
-    button.OnClick += () => clicks++;
-    button.IsEnabled = false;
-    Click(button);
-    Assert.Equal(0.5f, button.buttonSprite.color.r);
-    button.IsEnabled = true;
-    Click(button);
-    button.enabled = false;
-    Click(button);
-    Assert.Equal(1, clicks);
-    Assert.Equal(Color.white, button.buttonSprite.color);
-  }
 }

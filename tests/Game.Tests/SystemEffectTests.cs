@@ -76,7 +76,7 @@ public class SystemEffectTests : SceneTest {
     Assert.False(effect.gameObject.activeSelf);
     Assert.Equal(5, Active(jade).Count);
     Run(0.2f);
-    Assert.All(Active(jade), p => Assert.InRange(Mathf.Atan2(-p.transform.position.x, p.transform.position.y) * Mathf.Rad2Deg, -30.01f, 30.01f));
+    Assert.All(Active(jade), p => Assert.InRange(System.MathF.Atan2(-p.transform.position.x, p.transform.position.y) * Mathf.Rad2Deg, -30.01f, 30.01f));
     Run(3);
     Assert.Equal(new[] { "trigger", "complete" }, calls);
     Assert.Empty(Active(jade));
