@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 
 /// <summary>
 /// The host: builds the scene, starts the game, runs the steps and prints what a player would see.
 /// Usage: [--save FILE] [--server FILE] STEP...   Steps: show NAME, click NAME[#N], wait SECONDS,
-/// play EFFECT, print.
+/// play EFFECT, print. Then the game quits and the save's path is printed.
 /// </summary>
 public static class Program {
   const float FrameTime = 1f / 30f;
@@ -40,6 +41,9 @@ public static class Program {
       }
       Host.Report();
     }
+    // The player closes the game, which saves it.
+    Application.Quit();
+    Console.WriteLine("  save: " + Path.Combine(Application.persistentDataPath, SaveGameSystem.FileName));
     return 0;
   }
 }

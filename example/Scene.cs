@@ -24,18 +24,15 @@ public static partial class Scene {
   }
 
   /// <summary>
-  /// --save FILE: a copy of FILE in a fresh temp folder becomes the device's save, so a run never
-  /// writes over FILE. --server FILE: the server's data. --network off: the device is offline. Then
-  /// the game starts.
+  /// A fresh temp folder is the device's data folder. --save FILE: a copy of FILE there is the save,
+  /// so a run never writes over FILE. --server FILE: the server's data. --network off: the device is
+  /// offline. Then the game starts.
   /// </summary>
   static void StartGame(Dictionary<string, string> options) {
     string path;
-    if (options.TryGetValue("--save", out path)) {
-      string folder = Path.Combine(Path.GetTempPath(), "game-run-" + Guid.NewGuid().ToString("N"));
-      Directory.CreateDirectory(folder);
-      File.Copy(path, Path.Combine(folder, SaveGameSystem.FileName));
-      Application.persistentDataPath = folder;
-    }
+    Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-run-" + Guid.NewGuid().ToString("N"));
+    Directory.CreateDirectory(Application.persistentDataPath);
+    if (options.TryGetValue("--save", out path)) File.Copy(path, Path.Combine(Application.persistentDataPath, SaveGameSystem.FileName));
     if (options.TryGetValue("--server", out path)) GameServer.Load(path);
     if (options.TryGetValue("--network", out path) && path == "off") Application.internetReachability = NetworkReachability.NotReachable;
     Engine.Build<AudioManager>("AudioManager").gameObject.SetActive(true);

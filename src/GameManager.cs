@@ -19,6 +19,13 @@ public class GameManager : MonoSingleton<GameManager> {
   }
 
   /// <summary>
+  /// Saves the game when it closes.
+  /// </summary>
+  void OnApplicationQuit() {
+    SaveGame();
+  }
+
+  /// <summary>
   /// Shares the player's furthest distance, total gold and ecdysis count.
   /// </summary>
   public void ShareFacebookStats() {

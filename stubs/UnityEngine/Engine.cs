@@ -54,7 +54,7 @@ namespace UnityEngine {
       for (float t = 0; t < seconds - 1e-4f; t += dt) Step(Math.Min(dt, seconds - t));
     }
 
-    static IEnumerable<MonoBehaviour> Behaviours() {
+    internal static IEnumerable<MonoBehaviour> Behaviours() {
       foreach (GameObject go in GameObject.all.ToArray()) {
         foreach (Component c in go.components.ToArray()) {
           if (c is MonoBehaviour) yield return (MonoBehaviour)c;
@@ -127,6 +127,13 @@ namespace UnityEngine {
     public static string persistentDataPath {
       get { return dataPath ?? Environment.GetEnvironmentVariable("GAME_DATA_PATH") ?? Path.Combine(Path.GetTempPath(), "game-data"); }
       set { dataPath = value; }
+    }
+
+    /// <summary>Closes the game: the active scripts get OnApplicationQuit.</summary>
+    public static void Quit() {
+      foreach (MonoBehaviour mb in Engine.Behaviours()) {
+        if (mb.gameObject.activeInHierarchy) mb.Send("OnApplicationQuit");
+      }
     }
 
     /// <summary>The device's network state; the host sets it.</summary>

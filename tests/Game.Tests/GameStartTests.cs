@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Services;
 using UnityEngine;
@@ -28,32 +26,6 @@ public class GameStartTests : SceneTest {
     Facebook.Shares.Clear();
     new GameObject("GameManager").AddComponent<GameManager>();
     return Path.Combine(Application.persistentDataPath, "save.json");
-  }
-
-  [Fact]
-  public void SaveGameWritesTheFileAndANewStartReadsTheSameStateBack() {
-    string path = StartGame(Save);
-    SaveGameData data = SaveGameSystem.Instance.Data;
-    data.CoopManager.Lvl = 7;
-    data.CoopManager.LastContribution = new DateTime(2024, 1, 2, 3, 4, 5, DateTimeKind.Utc);
-    data.DailyDungeon.BossHp = 1e12;
-    data.AnalyticsManager.Unique = new List<string> { "Events:BFLY:Collected:00" };
-    data.CustomCreatureManager.Parts = new List<CustomCreaturePartSaveData> { new CustomCreaturePartSaveData { Key = "claw", Lvl = 2 } };
-    data.MonthlySkillManager.Memory = new[] { 4, 2 };
-    data.BugManager.EventId = data.KingMountManager.EventId = data.MonthlyLevelSystem.EventId = "2024-05";
-    data.NoticeManager.noticeList = new List<NoticeData> { new NoticeData() };
-    Run(20.5f);
-    GameManager.Instance.SaveGame();
-    string written = File.ReadAllText(path);
-
-    Engine.Reset();
-    Application.persistentDataPath = Path.GetDirectoryName(path);
-    new GameObject("GameManager").AddComponent<GameManager>();
-    Assert.NotSame(data, SaveGameSystem.Instance.Data);
-    Assert.Equal(written, JsonConvert.SerializeObject(SaveGameSystem.Instance.Data, Formatting.Indented));
-    Assert.Equal(3620.5, StatisticsManager.Instance.GetStatistic(StatisticsManager.AllTimeStatisticsType.AccumulatedPlayTime), 2);
-    Assert.Equal("Ada", PlayerSystem.Instance.Name);
-    Assert.Equal(1234, PlayerSystem.Instance.Progress);
   }
 
   [Fact]

@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Services;
 using UnityEngine;
@@ -162,6 +165,35 @@ public class TournamentPopUpTests : SceneTest {
     Assert.False(Shown(PopUpManager.PopUpType.TOURNAMENT_TIER_PROMOTION));
     Run(0.2f);
     Assert.True(Shown(PopUpManager.PopUpType.TOURNAMENT_TIER_PROMOTION));
+  }
+
+  [Fact]
+  public void QuittingSavesTheClaimAndEveryPartAndANewStartReadsThemBack() {
+    Start(Ended, InRoom);
+    string path = Path.Combine(Application.persistentDataPath, "save.json");
+    SaveGameData data = SaveGameSystem.Instance.Data;
+    data.CoopManager.Lvl = 7;
+    data.CoopManager.LastContribution = new DateTime(2024, 1, 2, 3, 4, 5, DateTimeKind.Utc);
+    data.DailyDungeon.BossHp = 1e12;
+    data.AnalyticsManager.Unique = new List<string> { "Events:BFLY:Collected:00" };
+    data.CustomCreatureManager.Parts = new List<CustomCreaturePartSaveData> { new CustomCreaturePartSaveData { Key = "claw", Lvl = 2 } };
+    data.MonthlySkillManager.Memory = new[] { 4, 2 };
+    data.BugManager.EventId = data.KingMountManager.EventId = data.MonthlyLevelSystem.EventId = "2024-05";
+    data.NoticeManager.noticeList = new List<NoticeData> { new NoticeData() };
+    Show();
+    Run(20.5f);
+    Click(popUp.claimRewardButton);
+    Application.Quit();
+    string written = File.ReadAllText(path);
+
+    Engine.Reset();
+    Application.persistentDataPath = Path.GetDirectoryName(path);
+    new GameObject("GameManager").AddComponent<GameManager>();
+    Assert.NotSame(data, SaveGameSystem.Instance.Data);
+    Assert.Equal(written, JsonConvert.SerializeObject(SaveGameSystem.Instance.Data, Formatting.Indented));
+    Assert.Equal(20.5, StatisticsManager.Instance.GetStatistic(StatisticsManager.AllTimeStatisticsType.AccumulatedPlayTime), 2);
+    Assert.Equal("25 100", SaveGameSystem.Instance.Data.Player.Gems + " " + TournamentManager.Instance.PlayerTrophies);
+    Assert.False(TournamentManager.Instance.HasTournamentRoomId);
   }
 
   [Fact]
