@@ -154,12 +154,11 @@ public class ButterflyEventTests : SceneTest {
     Assert.Equal("Events:XMAS2018_BFLY:Collected:09", Analytics.DesignEvents.Last());
 
     RewardConfirmPopUp dynamic = UIManager.Instance.dynamicRewardPopUp = RewardPopUp(2);
-    MissionManager.Instance.FairyEventMission.Data.rewards[9] = new SelectableRewardItemData { type = RewardItemData.RewardType.Dynamic,
-      choices = new[] { new RewardItemData { amount = 5 }, new RewardItemData { type = RewardItemData.RewardType.SkillPoint, amount = 3 } } };
-    Click(Items()[9].claimButton);
-    Assert.Equal("3 Skill points", dynamic.optionButtons[1].GetComponent<tk2dTextMesh>().text);
+    Click(Items()[4].claimButton);
+    Assert.Equal("Pick a reward", Items()[4].rewardText.text);
+    Assert.Equal("10 Skill points", dynamic.optionButtons[1].GetComponent<tk2dTextMesh>().text);
     Click(dynamic.optionButtons[1]);
-    Assert.Equal(3, SaveGameSystem.Instance.Data.Player.SkillPoints);
-    Assert.True(MissionManager.Instance.FairyEventMission.RewardsClaimed[9]);
+    Assert.Equal(10, SaveGameSystem.Instance.Data.Player.SkillPoints);
+    Assert.True(MissionManager.Instance.FairyEventMission.RewardsClaimed[4]);
   }
 }
