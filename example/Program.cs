@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 
@@ -43,7 +42,7 @@ public static class Program {
     }
     // The player closes the game, which saves it.
     Application.Quit();
-    Console.WriteLine("  save: " + Path.Combine(Application.persistentDataPath, SaveGameSystem.FileName));
+    Console.WriteLine("  save: " + SaveGameSystem.FilePath);
     return 0;
   }
 }

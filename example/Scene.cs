@@ -32,7 +32,7 @@ public static partial class Scene {
     string path;
     Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-run-" + Guid.NewGuid().ToString("N"));
     Directory.CreateDirectory(Application.persistentDataPath);
-    if (options.TryGetValue("--save", out path)) File.Copy(path, Path.Combine(Application.persistentDataPath, SaveGameSystem.FileName));
+    if (options.TryGetValue("--save", out path)) File.Copy(path, SaveGameSystem.FilePath);
     if (options.TryGetValue("--server", out path)) GameServer.Load(path);
     if (options.TryGetValue("--network", out path) && path == "off") Application.internetReachability = NetworkReachability.NotReachable;
     Engine.Build<AudioManager>("AudioManager").gameObject.SetActive(true);

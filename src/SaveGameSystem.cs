@@ -24,7 +24,10 @@ public class SaveGameSystem : MonoSingleton<SaveGameSystem> {
   /// </summary>
   public float LastSaveLoadTime { get; private set; }
 
-  static string FilePath {
+  /// <summary>
+  /// The save file's path.
+  /// </summary>
+  public static string FilePath {
     get { return Path.Combine(Application.persistentDataPath, FileName); }
   }
 

@@ -170,7 +170,7 @@ public class TournamentPopUpTests : SceneTest {
   [Fact]
   public void QuittingSavesTheClaimAndEveryPartAndANewStartReadsThemBack() {
     Start(Ended, InRoom);
-    string path = Path.Combine(Application.persistentDataPath, "save.json");
+    string path = SaveGameSystem.FilePath;
     SaveGameData data = SaveGameSystem.Instance.Data;
     data.CoopManager.Lvl = 7;
     data.CoopManager.LastContribution = new DateTime(2024, 1, 2, 3, 4, 5, DateTimeKind.Utc);
