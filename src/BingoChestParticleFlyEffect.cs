@@ -16,7 +16,7 @@ public class BingoChestParticleFlyEffect : VisualEffect {
   Vector3 target;
   float delay = 1;
   /// <summary>
-  /// Movement takes 1s and then a 2s tail, so each play lasts 3s.
+  /// After the delay, movement takes 1s and then a 2s tail, so each play lasts delay + 3s.
   /// </summary>
   float movementDuration = 1;
 
@@ -36,11 +36,12 @@ public class BingoChestParticleFlyEffect : VisualEffect {
 
   public override void PlayEffect(System.Action onCompleteHandler, System.Action onTriggerHandler) {
     base.PlayEffect(onCompleteHandler, onTriggerHandler);
-    // The trigger fires at launch, not on arrival.
+    // The trigger fires when played, before the delay, not on arrival.
     InvokeTriggerEvent();
     gameObject.SetActiveWithCheck(true);
 
     var sequence = DOTween.Sequence();
+    sequence.AppendInterval(delay);
     sequence.Append(transform.DOMove(target, movementDuration).SetEase(Ease.InOutCubic))
             .AppendCallback(() => {
       // Emission stops on arrival, but live particles keep fading during the 2s interval.

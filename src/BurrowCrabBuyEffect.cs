@@ -42,4 +42,8 @@ public class BurrowCrabBuyEffect : VisualEffect {
     AudioManager.Instance.PlaySoundEffect(Audio.ARTIFACT_BOUGHT);
   }
 
+  void OnDestroy() {
+    // Kills the infinite rotation so it does not outlive the object.
+    glowEffectContainer.DOKill();
+  }
 }

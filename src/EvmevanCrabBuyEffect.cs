@@ -52,4 +52,8 @@ public class EvmevanCrabBuyEffect : VisualEffect {
     gameObject.SetActive(true);
   }
 
+  void OnDestroy() {
+    // Kills the infinite rotation so it does not outlive the object.
+    glowEffectContainer.DOKill();
+  }
 }

@@ -20,6 +20,7 @@ public class OfflineGoldEffect : VisualEffect
 
     private ObjectPool coinEffectPool;
     private Transform thisTransform;
+    private int coinsInFlight;
 
 
 	public override void PlayEffect(System.Action onCompleteHandler, System.Action onTriggerHandler)
@@ -34,6 +35,7 @@ public class OfflineGoldEffect : VisualEffect
 		// coinCount of zero gives a division by zero; each coin carries an equal share, e.g. 1000
 		// over 10 coins is 100 each.
 		BigNumber coinAmount = totalAmount / coinCount;
+		coinsInFlight = coinCount;
 
 		Sequence sequence = DOTween.Sequence();
 
@@ -110,9 +112,12 @@ public class OfflineGoldEffect : VisualEffect
 	void ParticleTargetReached(ExplosionParticle explosionParticle)
 	{
 		explosionParticle.OnTargetReached -= ParticleTargetReached;
-		// Gold is credited per coin on arrival, so the counter rises as coins land.
+		// Gold is credited per coin on arrival, so the counter rises as coins land; the effect
+		// completes when the last one has landed.
 		MonoSingleton<CoinManager>.Instance.PoolGold(explosionParticle.GetComponent<CoinParticle>().amount);
 		explosionParticle.gameObject.SetActive(false);
+		if (--coinsInFlight == 0)
+			InvokeCompleteEvent();
 	}
 
 }

@@ -98,7 +98,7 @@ public class EffectTests : SceneTest {
   }
 
   [Fact]
-  public void BingoChestParticleFlyTriggersFliesAndCompletesLater() {
+  public void BingoChestParticleFlyTriggersWaitsItsDelayFliesAndCompletesLater() {
     var effect = Engine.Build<BingoChestParticleFlyEffect>("fly");
     var particles = new GameObject("sparks").AddComponent<ParticleSystem>();
     particles.transform.SetParent(effect.transform, false);
@@ -116,6 +116,13 @@ public class EffectTests : SceneTest {
     Run(0.1f);
     Assert.Equal(new[] { "trigger", "complete" }, calls);
     Assert.False(effect.gameObject.activeSelf);
+
+    effect.SetParams(new Vector3(300, 500, 0), new Vector3(10, 20, 0), 0.5f);
+    Play(effect);
+    Run(0.45f);
+    Assert.Equal(new Vector3(10, 20, 0), effect.transform.position);
+    Run(1.1f);
+    Assert.Equal(new Vector3(300, 500, 0), effect.transform.position);
   }
 
   [Fact]

@@ -102,9 +102,11 @@ public class SystemEffectTests : SceneTest {
     Run(1.5f);
     Assert.InRange(coins.Gold.Value, 100, 900);
     Assert.Equal(0, coins.Gold.Value % 100);
+    Assert.Empty(calls);
     Run(3);
     Assert.Equal(1000, coins.Gold.Value);
     Assert.Empty(Active(pool));
+    Assert.Equal(new[] { "complete" }, calls);
   }
 
   [Fact]
