@@ -369,8 +369,8 @@ public class ButterflyMilestoneEventPopUp : PopUp
             rewardsScrollableArea.ContentLength = 540f;
         });
         seq.Append(endlessSideButton.transform.DOLocalMove(new Vector3(-8f,-28f,-1.01f), 0.5f).SetEase(Ease.InSine));
-        seq.Join(endlessSideButton.GetComponentInChildren<tk2dBaseSprite>().DOToScale(new Vector3(1.2f,1.2f,1f), 0.8f))
-        .SetEase(Ease.InSine);
+        seq.Join(endlessSideButton.GetComponentInChildren<tk2dBaseSprite>().DOToScale(new Vector3(1.2f,1.2f,1f), 0.8f)
+        .SetEase(Ease.InSine));
         // -645 is row 1, (1 + 1) * -ITEM_GAP + OFFSET_Y, where the endless item's indicator lands.
         seq.Join(currentProgressIndicatorTransform.DOLocalMoveY(-645f,0.5f).SetEase(Ease.InOutSine));
         seq.AppendCallback(()=>{
