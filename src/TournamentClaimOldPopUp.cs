@@ -42,7 +42,11 @@ public class TournamentClaimOldPopUp : PopUp
 
     private void ShareButtonClickHandler()
     {
-        // Shares the rank and progress of the player's own entry in RankingsList.
+        // Shares the rank and progress of the player's own entry in RankingsList, once it is there.
+        if (!TournamentManager.Instance.RankingsList.HasIndex(TournamentManager.Instance.PlayerCurrentRankingIndex))
+        {
+            return;
+        }
         TournamentManager.TournamentRankingData playerCurrentRankingData
             = TournamentManager.Instance.RankingsList[TournamentManager.Instance.PlayerCurrentRankingIndex];
         GameManager.Instance.ShareFacebookTournamentResult(playerCurrentRankingData.rank, playerCurrentRankingData.progress);
@@ -71,9 +75,10 @@ public class TournamentClaimOldPopUp : PopUp
                 UpdateReward();
             }
 
-            // While a retrieve or upload is running, the claim button stays disabled, so claiming
-            // waits until neither is running.
-            if (TournamentManager.Instance.IsRetrieveInProgress || TournamentManager.Instance.IsUploadInProgress)
+            // While a retrieve or upload is running, or the ranking does not hold the player, the
+            // claim button stays disabled, so claiming waits for the player's entry.
+            if (TournamentManager.Instance.IsRetrieveInProgress || TournamentManager.Instance.IsUploadInProgress
+                || !TournamentManager.Instance.RankingsList.HasIndex(TournamentManager.Instance.PlayerCurrentRankingIndex))
             {
                 claimRewardButton.IsEnabled = false;
                 claimRewardButtonText.SetText(Language.Get("ui_popup_tournament_buttontext_updating", "Game"));

@@ -126,8 +126,10 @@ public class TournamentPopUp : PopUp {
 	}
 
 	void ShareButtonClickHandler() {
-		// Indexes RankingsList with no bounds check, so this needs a loaded ranking that contains
-		// the player.
+		// Needs a loaded ranking that contains the player; until then the click does nothing.
+		if (!MonoSingleton<TournamentManager>.Instance.RankingsList.HasIndex(MonoSingleton<TournamentManager>.Instance.PlayerCurrentRankingIndex)) {
+			return;
+		}
 		TournamentManager.TournamentRankingData tournamentRankingData = (MonoSingleton<TournamentManager>.Instance.RankingsList [MonoSingleton<TournamentManager> .Instance.PlayerCurrentRankingIndex]);
 		MonoSingleton<GameManager>.Instance.ShareFacebookTournamentResult (tournamentRankingData.rank, tournamentRankingData.progress);
 
@@ -175,8 +177,10 @@ public class TournamentPopUp : PopUp {
 				UpdateTournamentJoinEndTime();
 			}
 			// Runs every tick in every state, so the claim button reflects any retrieve or upload
-			// that is in flight, including ones started elsewhere.
-			if (MonoSingleton<TournamentManager>.Instance.IsRetrieveInProgress || MonoSingleton<TournamentManager>.Instance.IsUploadInProgress) {
+			// that is in flight, including ones started elsewhere, and stays off while the ranking
+			// does not hold the player.
+			if (MonoSingleton<TournamentManager>.Instance.IsRetrieveInProgress || MonoSingleton<TournamentManager>.Instance.IsUploadInProgress
+				|| !MonoSingleton<TournamentManager>.Instance.RankingsList.HasIndex(MonoSingleton<TournamentManager>.Instance.PlayerCurrentRankingIndex)) {
 				claimRewardButton.IsEnabled = false;
 				claimRewardButtonText.SetText (Language.Get("ui_popup_tournament_buttontext_updating"), true);
 			} else {
@@ -455,7 +459,7 @@ public class TournamentPopUp : PopUp {
 		if (isForceUpdate || (!MonoSingleton<TournamentManager>.Instance.LastRankingUpdateTime.HasValue || MonoSingleton<TournamentManager>.Instance.LastRankingUpdateTime.Value.AddMinutes(2).CompareTo(MonoSingleton<TimeManager>.Instance.ServerUtcTime) < 0)) {
 			// The claim button stays disabled while the ranking is in flight, so a reward is never
 			// claimed against a stale rank. The one-second poll turns it back on once neither
-			// retrieve nor upload is in progress.
+			// retrieve nor upload is in progress and the ranking holds the player.
 			claimRewardButton.IsEnabled = false;
 			claimRewardButtonText.SetText (Language.Get ("ui_popup_tournament_buttontext_updating"), true);
 			// Progress that is still unsent is uploaded first, so the ranking fetched next
@@ -524,7 +528,10 @@ public class TournamentPopUp : PopUp {
 			}
 		}
 
-		//current ranking
+		//current ranking, once the ranking holds the player
+		if (!MonoSingleton<TournamentManager>.Instance.RankingsList.HasIndex(MonoSingleton<TournamentManager>.Instance.PlayerCurrentRankingIndex)) {
+			return;
+		}
 		TournamentManager.TournamentRankingData currentRankingData = MonoSingleton<TournamentManager>.Instance.RankingsList[MonoSingleton<TournamentManager>.Instance.PlayerCurrentRankingIndex];
 		FormulaSettings.TournamentVariables TournamentVars = FormulaSettings.Instance.tournamentVars;
 		TournamentPrizeSettings[] prizeSettings = MonoSingleton<TournamentManager>.Instance.GetCurrentTierSettings().prizes;
@@ -656,10 +663,11 @@ public class TournamentPopUp : PopUp {
 			GameObjectExtensions.SetActiveWithCheck (joinStartTimeLabelObject, false);
 			joinButton.IsEnabled = true;
 
-			// DateTime.MaxValue means the time is unknown, so the server is queried. This tick
-			// still shows a countdown against MaxValue.
+			// DateTime.MaxValue means the time is unknown, so the server is queried and this tick
+			// shows no countdown.
 			if (MonoSingleton<TournamentManager>.Instance.TournamentJoinEndTime == DateTime.MaxValue) {
 				HandleRetriveData ();
+				return;
 			}
 			timeLeftToJoinTournament = (MonoSingleton<TournamentManager>.Instance.TournamentJoinEndTime - MonoSingleton<TimeManager>.Instance.ServerUtcTime).TotalSeconds;
 		} else {
@@ -669,6 +677,7 @@ public class TournamentPopUp : PopUp {
 
 			if (MonoSingleton<TournamentManager>.Instance.TournamentJoinStartTime == DateTime.MaxValue) {
 				HandleRetriveData ();
+				return;
 			}
 			timeLeftToJoinTournament = (MonoSingleton<TournamentManager>.Instance.TournamentJoinStartTime - MonoSingleton<TimeManager>.Instance.ServerUtcTime).TotalSeconds;
 		}
@@ -680,15 +689,14 @@ public class TournamentPopUp : PopUp {
 
 	void HandleRetriveData() {
 		MonoSingleton<TournamentManager>.Instance.CheckTimeLeftToJoinTournament( (result)=> {
-			// On NO_INTERNET or FAILED this writes the connection error into the end-time label
-			// fields. Only that path updates the UI; a successful call changes nothing here.
+			// On NO_INTERNET or FAILED this writes the connection error in place of the join
+			// countdown. Only that path updates the UI; after a successful call the next tick counts down.
 			if (result == TournamentManager.ServerResult.NO_INTERNET || result == TournamentManager.ServerResult.FAILED) {
 				if (!hasShownOnceThisTime) {
 					MonoSingleton<PopUpManager>.Instance.ShowPopUp (PopUpManager.PopUpType.TOURNAMENT_INTERNET_REQUIRED, false, false);
 					hasShownOnceThisTime = true;
 				}
-				timeUntilEndLabel.SetText(Language.Get("ui_popup_tournament_text_connectionerror"), true);
-				timeUntilEndText.SetText("-", false);
+				timeLeftToJoinText.SetText(Language.Get("ui_popup_tournament_text_connectionerror"), true);
 			}
 		});
 	}

@@ -105,7 +105,7 @@ public class TournamentPopUpTests : SceneTest {
       Show();
       Run(1.7f);
       Assert.True(Shown(PopUpManager.PopUpType.TOURNAMENT_INTERNET_REQUIRED));
-      Assert.Equal("Connection error -", TimeUntilEnd());
+      Assert.Equal("Connection error", popUp.timeLeftToJoinText.text);
       PopUpManager.Instance.HidePopUp(PopUpManager.PopUpType.TOURNAMENT_INTERNET_REQUIRED);
       Run(3);
       Assert.False(Shown(PopUpManager.PopUpType.TOURNAMENT_INTERNET_REQUIRED));
@@ -232,10 +232,29 @@ public class TournamentPopUpTests : SceneTest {
   }
 
   [Fact]
-  public void MissionPopUpShowsTheMissionsProgressRatio() {
+  public void WhileTheRankingLacksThePlayerNeitherPopUpClaimsOrShares() {
+    Start(Ended, InRoom);
+    ((JArray)GameServer.Data["tournament"]["rooms"]["r1"]["players"]).RemoveAt(3);
+    var old = Engine.Build<TournamentClaimOldPopUp>("old");
+    old.leaderboardItemPrefab = popUp.leaderboardItemPrefab;
+    old.ShowPopUpWithEffect();
+    Show();
+    Run(1.5f);
+    Assert.True(old.resultContainer.activeSelf && popUp.resultContainer.activeSelf);
+    Assert.False(old.claimRewardButton.IsEnabled || popUp.claimRewardButton.IsEnabled);
+    Click(old.shareButton);
+    Click(popUp.shareButton);
+    Assert.Empty(Facebook.Shares);
+    Assert.Equal(5, SaveGameSystem.Instance.Data.Player.Gems);
+  }
+
+  [Fact]
+  public void MissionPopUpShowsTheMissionsDescriptionProgressAndReward() {
     Start(Running, InRoomWithMission(900));
     var mission = Engine.Build<TournamentMissionPopUp>("mission");
     mission.ShowPopUpWithEffect();
     Assert.Equal(0.9f, mission.missionProgressBar.Value);
+    Assert.Equal("Run 1000 m in the tournament|900 / 1000|8",
+      string.Join("|", mission.missionDescriptionText.text, mission.missionProgressText.text, mission.missionRewardAmountText.text));
   }
 }
