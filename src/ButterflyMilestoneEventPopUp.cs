@@ -69,14 +69,14 @@ public class ButterflyMilestoneEventPopUp : PopUp
         {
             if (lockedObject != null)
             {
-                EventsManager.Event coopEvent = MonoSingleton<EventsManager>.Instance.GetEventByEventCode("XMAS2018_BFLY");
+                EventsManager.Event butterflyEvent = MonoSingleton<EventsManager>.Instance.GetEventByEventCode("XMAS2018_BFLY");
                 // Players who have prestiged at least once, or who have enough progress, skip the
                 // lock.
                 if (PlayerSystem.Instance.PrestigeCount < 1 &&
-                    PlayerSystem.Instance.Progress < coopEvent.eventData.unlockProgressRequirement)
+                    PlayerSystem.Instance.Progress < butterflyEvent.eventData.unlockProgressRequirement)
                 {
                     lockedObject.SetActiveWithCheck(true);
-                    lockedText.SetLanguageFormatText("ui_textformat_unlockbyprogress", "Game", coopEvent.eventData.unlockProgressRequirement);
+                    lockedText.SetLanguageFormatText("ui_textformat_unlockbyprogress", "Game", butterflyEvent.eventData.unlockProgressRequirement);
                 }
                 else
                 {
@@ -542,7 +542,7 @@ public class ButterflyMilestoneEventPopUp : PopUp
                     // The claim is recorded before the all-claimed check, so the last claim
                     // already counts in RewardsClaimed.
                     CompleteMission(rewardIndex);
-                    if(CheckBoolArr(mission.RewardsClaimed))
+                    if(AreAllClaimed(mission.RewardsClaimed))
                     {
                         // The close button stays disabled until the switch to the endless view
                         // ends, so the pop-up cannot close halfway.
@@ -560,11 +560,11 @@ public class ButterflyMilestoneEventPopUp : PopUp
     /// <summary>
     /// Returns true for an empty array.
     /// </summary>
-    private bool CheckBoolArr(bool[] isAllClaimed)
+    private bool AreAllClaimed(bool[] rewardsClaimed)
     {
-        for (int i = 0; i < isAllClaimed.Length; i++)
+        for (int i = 0; i < rewardsClaimed.Length; i++)
         {
-            if (!isAllClaimed[i])
+            if (!rewardsClaimed[i])
             {
                 return false;
             }
@@ -677,7 +677,7 @@ public class ButterflyMilestoneEventPopUp : PopUp
         else
         {
             // Endless mode always uses exactly one item, at index 0 of the endless list.
-            var temp = eventMissionItemEndlessList[0] as EventMissionEndlessItem;
+            var endlessItem = eventMissionItemEndlessList[0] as EventMissionEndlessItem;
             int clearedRound = mission.CompletedRounds;
             // Picks the first reached but unclaimed target; when none is found, the value stays at
             // CompletedRounds.
@@ -695,21 +695,21 @@ public class ButterflyMilestoneEventPopUp : PopUp
             }
             if (mission.CurrentProgress < mission.Data.targets[clearedRound])
             {
-                temp.UpdateData(mission.Data.rewards[clearedRound], (int)mission.Data.targets[clearedRound], clearedRound);
-                temp.SetStateNotAvailable();
+                endlessItem.UpdateData(mission.Data.rewards[clearedRound], (int)mission.Data.targets[clearedRound], clearedRound);
+                endlessItem.SetStateNotAvailable();
             }
             else if (!mission.RewardsClaimed[clearedRound])
             {
-                temp.UpdateData(mission.Data.rewards[clearedRound], (int)mission.Data.targets[clearedRound], clearedRound);
-                temp.SetStateAvailable();
+                endlessItem.UpdateData(mission.Data.rewards[clearedRound], (int)mission.Data.targets[clearedRound], clearedRound);
+                endlessItem.SetStateAvailable();
             }
             else
             {
                 // next level
-                temp.UpdateData(mission.Data.rewards[clearedRound], (int)mission.Data.targets[clearedRound], clearedRound);
-                temp.SetStateNotAvailable();
+                endlessItem.UpdateData(mission.Data.rewards[clearedRound], (int)mission.Data.targets[clearedRound], clearedRound);
+                endlessItem.SetStateNotAvailable();
             }
-            temp.UpdateAlertText(mission.RewardsLeftCount);
+            endlessItem.UpdateAlertText(mission.RewardsLeftCount);
             // Caps the next target at the last entry, so once the rounds run past the table the
             // endless part keeps showing the final target.
             int indexForEndlessTarget = 0;
@@ -721,7 +721,7 @@ public class ButterflyMilestoneEventPopUp : PopUp
             {
                 indexForEndlessTarget = mission.Data.targets.Length - 1;
             }
-            temp.InitEndlessPart((int)mission.Data.targets[indexForEndlessTarget]);
+            endlessItem.InitEndlessPart((int)mission.Data.targets[indexForEndlessTarget]);
             // The endless item sits at row 2, the same row it was placed on when created, so the
             // indicator lines up with it and the highlight is collapsed.
             shiningWhichIndex = 1;

@@ -45,7 +45,7 @@ public class OfflineGoldEffect : VisualEffect
             // the first at 0.
             sequence.InsertCallback(spawnDuration * (float)i / (float)coinCount, () =>
             {
-                SpawnCoinEffect2(coinAmount);
+                SpawnExplodingCoinEffect(coinAmount);
             });
 		}
 	}
@@ -82,7 +82,7 @@ public class OfflineGoldEffect : VisualEffect
 			});
 	}
 
-	void SpawnCoinEffect2(BigNumber coinAmount)
+	void SpawnExplodingCoinEffect(BigNumber coinAmount)
 	{
 		GameObject coinEffectObject = MonoSingleton<ObjectPoolManager>.Instance.GetPool("CoinEffect").RequestObject();
 
@@ -95,16 +95,16 @@ public class OfflineGoldEffect : VisualEffect
 
 		coinEffectObject.GetComponent<CoinParticle>().amount = coinAmount;
 
-		ExplosionParticle pCotrol = coinEffectObject.GetComponent<ExplosionParticle>();
+		ExplosionParticle explosionParticle = coinEffectObject.GetComponent<ExplosionParticle>();
 		// Unsubscribed in ParticleTargetReached, so a pooled coin reused later does not collect
 		// duplicate handlers.
-		pCotrol.OnTargetReached += ParticleTargetReached;
-		pCotrol.SetTarget(MonoSingleton<CoinManager>.Instance.goldCoinIcon);
+		explosionParticle.OnTargetReached += ParticleTargetReached;
+		explosionParticle.SetTarget(MonoSingleton<CoinManager>.Instance.goldCoinIcon);
 
 		Quaternion rand = Quaternion.AngleAxis(Random.Range(0f, 360f), Vector3.forward);
 		Vector3 randVector = rand * Vector3.up;
 
-		pCotrol.SetExplosion(randVector, explosionForce + Random.Range(-explosionForceVariance, explosionForceVariance));
+		explosionParticle.SetExplosion(randVector, explosionForce + Random.Range(-explosionForceVariance, explosionForceVariance));
 
 		coinEffectObject.SetActive(true);
 	}

@@ -533,7 +533,7 @@ public class TournamentPopUp : PopUp {
 			return;
 		}
 		TournamentManager.TournamentRankingData currentRankingData = MonoSingleton<TournamentManager>.Instance.RankingsList[MonoSingleton<TournamentManager>.Instance.PlayerCurrentRankingIndex];
-		FormulaSettings.TournamentVariables TournamentVars = FormulaSettings.Instance.tournamentVars;
+		FormulaSettings.TournamentVariables tournamentVars = FormulaSettings.Instance.tournamentVars;
 		TournamentPrizeSettings[] prizeSettings = MonoSingleton<TournamentManager>.Instance.GetCurrentTierSettings().prizes;
 
 		// Defaults to the last band, so a rank at or past the final rankLowerBound falls in the
@@ -560,7 +560,7 @@ public class TournamentPopUp : PopUp {
 			// the room's maximum player count.
 			currentRankingPrizeItem.UpdateRankText (prizeSettings [rankingPrizeSettingsIndex].rankLowerBound, prizeSettings [rankingPrizeSettingsIndex + 1].rankLowerBound - 1);
 		} else {
-			currentRankingPrizeItem.UpdateRankText (prizeSettings [rankingPrizeSettingsIndex].rankLowerBound, TournamentVars.defaultMaxPlayersPerRoom);
+			currentRankingPrizeItem.UpdateRankText (prizeSettings [rankingPrizeSettingsIndex].rankLowerBound, tournamentVars.defaultMaxPlayersPerRoom);
 		}
 
 		currentRankingPrizeItem.UpdateTrophyText ((int)prizeSettings [rankingPrizeSettingsIndex].trophyRewardAmount);
@@ -666,7 +666,7 @@ public class TournamentPopUp : PopUp {
 			// DateTime.MaxValue means the time is unknown, so the server is queried and this tick
 			// shows no countdown.
 			if (MonoSingleton<TournamentManager>.Instance.TournamentJoinEndTime == DateTime.MaxValue) {
-				HandleRetriveData ();
+				HandleRetrieveData ();
 				return;
 			}
 			timeLeftToJoinTournament = (MonoSingleton<TournamentManager>.Instance.TournamentJoinEndTime - MonoSingleton<TimeManager>.Instance.ServerUtcTime).TotalSeconds;
@@ -676,7 +676,7 @@ public class TournamentPopUp : PopUp {
 			joinButton.IsEnabled = false;
 
 			if (MonoSingleton<TournamentManager>.Instance.TournamentJoinStartTime == DateTime.MaxValue) {
-				HandleRetriveData ();
+				HandleRetrieveData ();
 				return;
 			}
 			timeLeftToJoinTournament = (MonoSingleton<TournamentManager>.Instance.TournamentJoinStartTime - MonoSingleton<TimeManager>.Instance.ServerUtcTime).TotalSeconds;
@@ -687,7 +687,7 @@ public class TournamentPopUp : PopUp {
 		timeLeftToJoinText.SetText(DateTimeEx.SecondsToHourMinutesString(Convert.ToSingle(timeLeftToJoinTournament)), false);
 	}
 
-	void HandleRetriveData() {
+	void HandleRetrieveData() {
 		MonoSingleton<TournamentManager>.Instance.CheckTimeLeftToJoinTournament( (result)=> {
 			// On NO_INTERNET or FAILED this writes the connection error in place of the join
 			// countdown. Only that path updates the UI; after a successful call the next tick counts down.
@@ -772,24 +772,24 @@ public class TournamentPopUp : PopUp {
 		for (int i = 0; i < prizeSettings.Length; i++) {
 			TournamentPrizeSettings ps = prizeSettings [i];
 			int lowerBoundRank = ps.rankLowerBound;
-			int higherPoundRank;
+			int higherBoundRank;
 			if (prizeSettings.HasIndex (i + 1)) {
-				higherPoundRank = prizeSettings [i + 1].rankLowerBound - 1;
+				higherBoundRank = prizeSettings [i + 1].rankLowerBound - 1;
 			} else {
 				// The last band is capped with TournamentManager.defaultMaxPlayersPerRoom here,
 				// whereas UpdateLeaderboard uses FormulaSettings. Both caps have to match for the
 				// two lists to agree.
-				higherPoundRank = MonoSingleton<TournamentManager>.Instance.defaultMaxPlayersPerRoom;
+				higherBoundRank = MonoSingleton<TournamentManager>.Instance.defaultMaxPlayersPerRoom;
 			}
 			if (prizeItems.HasIndex (i)) {
-				prizeItems [i].UpdateRankText (lowerBoundRank, higherPoundRank);
+				prizeItems [i].UpdateRankText (lowerBoundRank, higherBoundRank);
 				prizeItems [i].UpdateTrophyText ((int)ps.trophyRewardAmount);
 				prizeItems [i].UpdateGemText ((int)ps.gemRewardAmount);
 				prizeItems [i].UpdateCrystalText ((int)ps.crystalRewardAmount);
 				prizeItems [i].UpdateSkillPointText ((int)ps.skillPointRewardAmount);
 			}
 			if (joinPrizeItems.HasIndex (i)) {
-				joinPrizeItems [i].UpdateRankText (lowerBoundRank, higherPoundRank);
+				joinPrizeItems [i].UpdateRankText (lowerBoundRank, higherBoundRank);
 				joinPrizeItems [i].UpdateTrophyText ((int)ps.trophyRewardAmount);
 				joinPrizeItems [i].UpdateGemText ((int)ps.gemRewardAmount);
 				joinPrizeItems [i].UpdateCrystalText ((int)ps.crystalRewardAmount);
