@@ -43,7 +43,7 @@ public class OfflineGoldEffect : VisualEffect
 		{
             // Spawns are spread evenly over spawnDuration: with 10 coins and 2 s, one every 0.2 s,
             // the first at 0.
-            sequence.InsertCallback(spawnDuration * (float)i / (float)coinCount, () =>
+            sequence.InsertCallback(spawnDuration * i / coinCount, () =>
             {
                 SpawnExplodingCoinEffect(coinAmount);
             });

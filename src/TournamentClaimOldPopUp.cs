@@ -60,7 +60,7 @@ public class TournamentClaimOldPopUp : PopUp
     private void PollingHelperOneSecondIntervalHandler()
     {
         // The poll does nothing while the pop-up is inactive.
-        if (gameObject.activeSelf == true)
+        if (gameObject.activeSelf)
         {
             //wait for result data before showing result.
             if
@@ -215,7 +215,7 @@ public class TournamentClaimOldPopUp : PopUp
 
         for (int i = 0; i < leaderboardItems.Length; i++)
         {
-            GameObject gameObjectLeaderboardItem = Instantiate(leaderboardItemPrefab) as GameObject;
+            GameObject gameObjectLeaderboardItem = Instantiate(leaderboardItemPrefab);
             gameObjectLeaderboardItem.SetActiveWithCheck(true);
             gameObjectLeaderboardItem.transform.SetParent(leaderboardItemContainer);
             
@@ -350,9 +350,9 @@ public class TournamentClaimOldPopUp : PopUp
 
             // The same rank is passed for both arguments.
             rewardPrizeItem.UpdateRankText(playerCurrentRankingData.rank, playerCurrentRankingData.rank);
-            rewardPrizeItem.UpdateGemText((int)prizeSetting.gemRewardAmount);
-            rewardPrizeItem.UpdateCrystalText((int)prizeSetting.crystalRewardAmount);
-            rewardPrizeItem.UpdateSkillPointText((int)prizeSetting.skillPointRewardAmount);
+            rewardPrizeItem.UpdateGemText(prizeSetting.gemRewardAmount);
+            rewardPrizeItem.UpdateCrystalText(prizeSetting.crystalRewardAmount);
+            rewardPrizeItem.UpdateSkillPointText(prizeSetting.skillPointRewardAmount);
             resultProgressText.SetText(string.Format("{0}m", playerCurrentRankingData.progress));
         }
     }
@@ -367,11 +367,11 @@ public class TournamentClaimOldPopUp : PopUp
         TournamentManager.Instance.RankingsList[TournamentManager.Instance.PlayerCurrentRankingIndex];
         TournamentPrizeSettings prizeSetting = TournamentManager.Instance.GetPrizeSetting(TournamentManager.Instance.PlayerTier, playerCurrentRankingData.rank);
 
-        PlayerSystem.Instance.AddGems((int)prizeSetting.gemRewardAmount);
+        PlayerSystem.Instance.AddGems(prizeSetting.gemRewardAmount);
         List<CrystalData> acquireCrystalDatas = new List<CrystalData>();
 
         // Each crystal is drawn and acquired separately. A zero amount grants none.
-        for (int i = 0; i < (int)prizeSetting.crystalRewardAmount; i++)
+        for (int i = 0; i < prizeSetting.crystalRewardAmount; i++)
         {
             //crystal
             CrystalData crystalData = CrystalManager.Instance.GetRandomNewCrystal();
@@ -405,15 +405,15 @@ public class TournamentClaimOldPopUp : PopUp
 
         // Prize and mission skill points are granted and recorded as one total. For example, prize
         // 10 and mission 5 give 15.
-        SkillManager.Instance.AddSkillPoints((int)prizeSetting.skillPointRewardAmount + totalSkillPointReward);
+        SkillManager.Instance.AddSkillPoints(prizeSetting.skillPointRewardAmount + totalSkillPointReward);
         StatisticsManager.Instance.UpdateStatistic(StatisticsManager.AllTimeStatisticsType.AccumulatedSkillPointsCollected,
-            (double)((int)prizeSetting.skillPointRewardAmount + totalSkillPointReward));
+            prizeSetting.skillPointRewardAmount + totalSkillPointReward);
         TournamentManager.Instance.ResetTournament();
         HidePopUp();
 
         // The effect is shown after the pop-up hides, using the same combined skill point total.
-        UIManager.Instance.ShowReceiveTournamentRewardEffect((int)prizeSetting.gemRewardAmount, 50,
-            acquireCrystalDatas, (int)prizeSetting.skillPointRewardAmount + totalSkillPointReward, 0);
+        UIManager.Instance.ShowReceiveTournamentRewardEffect(prizeSetting.gemRewardAmount, 50,
+            acquireCrystalDatas, prizeSetting.skillPointRewardAmount + totalSkillPointReward, 0);
     }
 
     [Header("Leaderboard")]

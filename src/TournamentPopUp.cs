@@ -130,7 +130,7 @@ public class TournamentPopUp : PopUp {
 		if (!MonoSingleton<TournamentManager>.Instance.RankingsList.HasIndex(MonoSingleton<TournamentManager>.Instance.PlayerCurrentRankingIndex)) {
 			return;
 		}
-		TournamentManager.TournamentRankingData tournamentRankingData = (MonoSingleton<TournamentManager>.Instance.RankingsList [MonoSingleton<TournamentManager> .Instance.PlayerCurrentRankingIndex]);
+		TournamentManager.TournamentRankingData tournamentRankingData = MonoSingleton<TournamentManager>.Instance.RankingsList [MonoSingleton<TournamentManager> .Instance.PlayerCurrentRankingIndex];
 		MonoSingleton<GameManager>.Instance.ShareFacebookTournamentResult (tournamentRankingData.rank, tournamentRankingData.progress);
 
 	}
@@ -435,7 +435,7 @@ public class TournamentPopUp : PopUp {
 		leaderboardItemContainer.ClearChildren();
 		leaderboardItems = new TournamentLeaderboardItem[LEADERBOARD_MAX_ITEMS];
 		for (int i = 0; i < leaderboardItems.Length; i++) {
-			GameObject itemObject = (GameObject)GameObject.Instantiate(leaderboardItemPrefab);
+			GameObject itemObject = GameObject.Instantiate(leaderboardItemPrefab);
 			GameObjectExtensions.SetActiveWithCheck(itemObject, true);
 			itemObject.transform.SetParent(leaderboardItemContainer);
 			TournamentLeaderboardItem tournamentLeaderboardItem = itemObject.GetComponent<TournamentLeaderboardItem>();
@@ -563,19 +563,19 @@ public class TournamentPopUp : PopUp {
 			currentRankingPrizeItem.UpdateRankText (prizeSettings [rankingPrizeSettingsIndex].rankLowerBound, tournamentVars.defaultMaxPlayersPerRoom);
 		}
 
-		currentRankingPrizeItem.UpdateTrophyText ((int)prizeSettings [rankingPrizeSettingsIndex].trophyRewardAmount);
-		currentRankingPrizeItem.UpdateGemText ((int)prizeSettings [rankingPrizeSettingsIndex].gemRewardAmount);
-		currentRankingPrizeItem.UpdateCrystalText ((int)prizeSettings [rankingPrizeSettingsIndex].crystalRewardAmount);
-		currentRankingPrizeItem.UpdateSkillPointText ((int)prizeSettings [rankingPrizeSettingsIndex].skillPointRewardAmount);
+		currentRankingPrizeItem.UpdateTrophyText (prizeSettings [rankingPrizeSettingsIndex].trophyRewardAmount);
+		currentRankingPrizeItem.UpdateGemText (prizeSettings [rankingPrizeSettingsIndex].gemRewardAmount);
+		currentRankingPrizeItem.UpdateCrystalText (prizeSettings [rankingPrizeSettingsIndex].crystalRewardAmount);
+		currentRankingPrizeItem.UpdateSkillPointText (prizeSettings [rankingPrizeSettingsIndex].skillPointRewardAmount);
 
 		//next ranking
 		if (rankingPrizeSettingsIndex > 0) {
 			GameObjectExtensions.SetActiveWithCheck (nextRankingPrizeItem.gameObject, true);
 			nextRankingPrizeItem.UpdateRankText (prizeSettings [rankingPrizeSettingsIndex - 1].rankLowerBound, prizeSettings [rankingPrizeSettingsIndex].rankLowerBound - 1);
-			nextRankingPrizeItem.UpdateTrophyText ((int)prizeSettings [rankingPrizeSettingsIndex - 1].trophyRewardAmount);
-			nextRankingPrizeItem.UpdateGemText ((int)prizeSettings [rankingPrizeSettingsIndex - 1].gemRewardAmount);
-			nextRankingPrizeItem.UpdateCrystalText ((int)prizeSettings [rankingPrizeSettingsIndex - 1].crystalRewardAmount);
-			nextRankingPrizeItem.UpdateSkillPointText ((int)prizeSettings [rankingPrizeSettingsIndex - 1].skillPointRewardAmount);
+			nextRankingPrizeItem.UpdateTrophyText (prizeSettings [rankingPrizeSettingsIndex - 1].trophyRewardAmount);
+			nextRankingPrizeItem.UpdateGemText (prizeSettings [rankingPrizeSettingsIndex - 1].gemRewardAmount);
+			nextRankingPrizeItem.UpdateCrystalText (prizeSettings [rankingPrizeSettingsIndex - 1].crystalRewardAmount);
+			nextRankingPrizeItem.UpdateSkillPointText (prizeSettings [rankingPrizeSettingsIndex - 1].skillPointRewardAmount);
 		} else {
 			GameObjectExtensions.SetActiveWithCheck (nextRankingPrizeItem.gameObject, false);
 		}
@@ -588,10 +588,10 @@ public class TournamentPopUp : PopUp {
 			TournamentPrizeSettings prizeSetting = MonoSingleton<TournamentManager>.Instance.GetPrizeSetting (MonoSingleton<TournamentManager>.Instance.PlayerTier, currentRankingData.rank);
 
 			rewardPrizeItem.UpdateRankText (currentRankingData.rank, currentRankingData.rank);
-			rewardPrizeItem.UpdateTrophyText ((int)prizeSetting.trophyRewardAmount);
-			rewardPrizeItem.UpdateGemText ((int)prizeSetting.gemRewardAmount);
-			rewardPrizeItem.UpdateCrystalText ((int)prizeSetting.crystalRewardAmount);
-			rewardPrizeItem.UpdateSkillPointText ((int)prizeSetting.skillPointRewardAmount);
+			rewardPrizeItem.UpdateTrophyText (prizeSetting.trophyRewardAmount);
+			rewardPrizeItem.UpdateGemText (prizeSetting.gemRewardAmount);
+			rewardPrizeItem.UpdateCrystalText (prizeSetting.crystalRewardAmount);
+			rewardPrizeItem.UpdateSkillPointText (prizeSetting.skillPointRewardAmount);
 
 			resultProgressText.SetText (string.Format("{0}m", currentRankingData.progress), true);
 		}
@@ -601,13 +601,13 @@ public class TournamentPopUp : PopUp {
 		// Gems
 		TournamentManager.TournamentRankingData currentRankingData = MonoSingleton<TournamentManager>.Instance.RankingsList [MonoSingleton<TournamentManager>.Instance.PlayerCurrentRankingIndex];
 		TournamentPrizeSettings prizeSetting = MonoSingleton<TournamentManager>.Instance.GetPrizeSetting (MonoSingleton<TournamentManager>.Instance.PlayerTier, currentRankingData.rank);
-		PlayerSystem.Instance.AddGems ((int)prizeSetting.gemRewardAmount);
+		PlayerSystem.Instance.AddGems (prizeSetting.gemRewardAmount);
 
 		// Crystals
 		List<CrystalData> rewardedCrystals = new List<CrystalData> ();
 		// Each crystal is created and acquired one at a time and also collected, so the reward
 		// effect can show the exact crystals granted.
-		for (int i = 0; i < (int)prizeSetting.crystalRewardAmount; i++) {
+		for (int i = 0; i < prizeSetting.crystalRewardAmount; i++) {
 			CrystalData crystal = MonoSingleton<CrystalManager>.Instance.GetRandomNewCrystal();
 			MonoSingleton<CrystalManager>.Instance.AcquireCrystal(crystal);
 			rewardedCrystals.Add(crystal);
@@ -633,12 +633,12 @@ public class TournamentPopUp : PopUp {
 		}
 
 		// Skill points
-		MonoSingleton<SkillManager>.Instance.AddSkillPoints ((int)prizeSetting.skillPointRewardAmount + tournamentMissionSkillpointReward);
+		MonoSingleton<SkillManager>.Instance.AddSkillPoints (prizeSetting.skillPointRewardAmount + tournamentMissionSkillpointReward);
 		// The statistic records the same combined skill point total that was granted.
-		MonoSingleton<StatisticsManager>.Instance.UpdateStatistic (StatisticsManager.AllTimeStatisticsType.AccumulatedSkillPointsCollected, (double)((int)prizeSetting.skillPointRewardAmount + tournamentMissionSkillpointReward));
+		MonoSingleton<StatisticsManager>.Instance.UpdateStatistic (StatisticsManager.AllTimeStatisticsType.AccumulatedSkillPointsCollected, prizeSetting.skillPointRewardAmount + tournamentMissionSkillpointReward);
 
 		// Trophies
-		bool isTierPromoted = MonoSingleton<TournamentManager> .Instance.AddTrophy ((int)prizeSetting.trophyRewardAmount);
+		bool isTierPromoted = MonoSingleton<TournamentManager> .Instance.AddTrophy (prizeSetting.trophyRewardAmount);
 
 		// Join next
 		MonoSingleton<TournamentManager>.Instance.ResetTournament ();
@@ -653,7 +653,7 @@ public class TournamentPopUp : PopUp {
 			};
 		}
 		// The 50 passed here is forwarded unchanged alongside the gem amount.
-		MonoSingleton<UIManager>.Instance.ShowReceiveTournamentRewardEffect ((int)prizeSetting.gemRewardAmount, 50, rewardedCrystals, (int)prizeSetting.skillPointRewardAmount + tournamentMissionSkillpointReward, (int)prizeSetting.trophyRewardAmount, popUpOnComplete);
+		MonoSingleton<UIManager>.Instance.ShowReceiveTournamentRewardEffect (prizeSetting.gemRewardAmount, 50, rewardedCrystals, prizeSetting.skillPointRewardAmount + tournamentMissionSkillpointReward, prizeSetting.trophyRewardAmount, popUpOnComplete);
 	}
 
 	void UpdateTournamentJoinEndTime () {
@@ -783,17 +783,17 @@ public class TournamentPopUp : PopUp {
 			}
 			if (prizeItems.HasIndex (i)) {
 				prizeItems [i].UpdateRankText (lowerBoundRank, higherBoundRank);
-				prizeItems [i].UpdateTrophyText ((int)ps.trophyRewardAmount);
-				prizeItems [i].UpdateGemText ((int)ps.gemRewardAmount);
-				prizeItems [i].UpdateCrystalText ((int)ps.crystalRewardAmount);
-				prizeItems [i].UpdateSkillPointText ((int)ps.skillPointRewardAmount);
+				prizeItems [i].UpdateTrophyText (ps.trophyRewardAmount);
+				prizeItems [i].UpdateGemText (ps.gemRewardAmount);
+				prizeItems [i].UpdateCrystalText (ps.crystalRewardAmount);
+				prizeItems [i].UpdateSkillPointText (ps.skillPointRewardAmount);
 			}
 			if (joinPrizeItems.HasIndex (i)) {
 				joinPrizeItems [i].UpdateRankText (lowerBoundRank, higherBoundRank);
-				joinPrizeItems [i].UpdateTrophyText ((int)ps.trophyRewardAmount);
-				joinPrizeItems [i].UpdateGemText ((int)ps.gemRewardAmount);
-				joinPrizeItems [i].UpdateCrystalText ((int)ps.crystalRewardAmount);
-				joinPrizeItems [i].UpdateSkillPointText ((int)ps.skillPointRewardAmount);
+				joinPrizeItems [i].UpdateTrophyText (ps.trophyRewardAmount);
+				joinPrizeItems [i].UpdateGemText (ps.gemRewardAmount);
+				joinPrizeItems [i].UpdateCrystalText (ps.crystalRewardAmount);
+				joinPrizeItems [i].UpdateSkillPointText (ps.skillPointRewardAmount);
 			}
 		}
 	}
