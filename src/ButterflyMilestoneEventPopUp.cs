@@ -514,8 +514,7 @@ public class ButterflyMilestoneEventPopUp : PopUp
                             effect.skillPointAmount = 0;
                             effect.crystalDataList = new CrystalData[0];
 
-                            Vector3 ePos = effect.transform.localPosition;
-                            float lastZ = ePos.z;
+                            float lastZ = effect.transform.localPosition.z;
                             // Brings the effect in front of the pop-up while it plays, then puts
                             // the saved depth back.
                             effect.transform.SetLocalPositionZ(-400);
@@ -722,7 +721,7 @@ public class ButterflyMilestoneEventPopUp : PopUp
                 indexForEndlessTarget = mission.Data.targets.Length - 1;
             }
             endlessItem.InitEndlessPart((int)mission.Data.targets[indexForEndlessTarget]);
-            // The endless item sits at row 2, the same row it was placed on when created, so the
+            // The endless item sits at row 1 (-645), where it was placed when created, so the
             // indicator lines up with it and the highlight is collapsed.
             shiningWhichIndex = 1;
             indicatorYpos = (shiningWhichIndex + 1) * -ITEM_GAP + OFFSET_Y;

@@ -174,7 +174,7 @@ public class NewBingoItemEffect : VisualEffect
                     {
                         var skillStat = multiLvSkill.SkillStats[i];
 
-                        int amount = multiLvSkill.SkillStats[i].amount;
+                        int amount = skillStat.amount;
 
                         var name = skillStat.GetName();
 
@@ -276,7 +276,7 @@ public class NewBingoItemEffect : VisualEffect
 
         appearSequence.AppendCallback(() => { overlay.enabled = true; });
 
-        base.gameObject.SetActiveWithCheck(true);
+        gameObject.SetActiveWithCheck(true);
         MonoSingleton<AudioManager>.Instance.PlaySoundEffect(Audio.ARTIFACT_BOUGHT);
     }
 
@@ -285,9 +285,6 @@ public class NewBingoItemEffect : VisualEffect
         base.StopEffect();
 
         overlay.enabled = false;
-
-        // Unused here; DefaultRuneMove computes the same value itself.
-        Vector3 itemPos = new Vector3(itemPosition.x, itemPosition.y, skillIconSprite.transform.position.z);
 
         // Only the title and single description fade here; multi-level stat texts keep their
         // alpha.
@@ -321,7 +318,7 @@ public class NewBingoItemEffect : VisualEffect
             MonoSingleton<UIManager>.Instance.IsBackButtonEnabled = true;
 
             InvokeCompleteEvent();
-            base.gameObject.SetActiveWithCheck(false);
+            gameObject.SetActiveWithCheck(false);
         });
     }
 

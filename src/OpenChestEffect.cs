@@ -71,15 +71,13 @@ public class OpenChestEffect : VisualEffect
 		// Reveals run one after another, each 0.7 s plus a 0.3 s gap.
 		for (int i = 0; i < parts.Length; i++)
 		{
-			int localIndex = i;
-
 			chestSequence.AppendCallback(() => 
             {
                 MonoSingleton<AudioManager>.Instance.PlaySoundEffect(Audio.CHEST_ITEM); 
             });
 
-			chestSequence.Append(parts[localIndex].RevealItem(0.7f));
-			chestSequence.Join(parts[localIndex].FadeInText(0.7f, 0.3f));
+			chestSequence.Append(parts[i].RevealItem(0.7f));
+			chestSequence.Join(parts[i].FadeInText(0.7f, 0.3f));
 
 			chestSequence.AppendInterval(0.3f);
 		}

@@ -44,7 +44,7 @@ public class ParticleExplosionEffect : VisualEffect
         // Enabling triggers the burst; the object deactivates straight away, so the next
         // PlayEffect re-enables it and fires again.
         DoExplosionEffect();
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
     }
 
 	void DoExplosionEffect()
@@ -53,7 +53,6 @@ public class ParticleExplosionEffect : VisualEffect
 
 		for (int i = 0; i < particleAmount; i++)
 		{
-            int index = i;
             GameObject effectObject = particlePool.RequestObject();
 			ExplosionParticle control = effectObject.GetComponent<ExplosionParticle>();
 
@@ -70,7 +69,7 @@ public class ParticleExplosionEffect : VisualEffect
 			effectObject.SetActive(true);
 
             // Only the first particle reports arrival, so completion fires once per burst.
-            if (index == 0)
+            if (i == 0)
 			    control.OnTargetReached += Particle_OnTargetReached;
 		}
 	}
@@ -85,6 +84,6 @@ public class ParticleExplosionEffect : VisualEffect
 	{
 		base.PlayEffect(onCompleteHandler, onTriggerHandler);
 		
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 	}
 }

@@ -12,7 +12,7 @@ public class ParticleSystemEffect : VisualEffect
 	{
 		base.PlayEffect(onCompleteHandler, onTriggerHandler);
 		
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 	}
 
     public override void StopEffect()

@@ -541,10 +541,9 @@ public class TournamentPopUp : PopUp {
 		// bound is above the rank; its previous band is the player's. This assumes prizes are
 		// sorted by rankLowerBound ascending, with band 0 the best.
 		int rankingPrizeSettingsIndex = prizeSettings.Length - 1;
-		// Example: bounds {1, 2, 4, 11} and rank 3 break at i = 3 (3 < 4), giving index 2, which
-		// is ranks 4..10 only if the bounds are read as above. So a rank reaches band i - 1 once
-		// it is below band i's bound: here rank 3 lands in band 2, labelled "4..10". Keep this in
-		// mind before changing the comparison.
+		// Example: bounds {1, 2, 4, 11} and rank 3 break at i = 2 (3 < 4), giving index 1, the
+		// band labelled "2..3". So a rank lands in band i - 1 at the first band i whose bound is
+		// above it. Keep this in mind before changing the comparison.
 		for (int i = 1; i < prizeSettings.Length; i++) {
 			TournamentPrizeSettings ps = prizeSettings [i];
 			if (currentRankingData.rank < ps.rankLowerBound) {
