@@ -368,7 +368,7 @@ public class TournamentClaimOldPopUp : PopUp
         TournamentPrizeSettings prizeSetting = TournamentManager.Instance.GetPrizeSetting(TournamentManager.Instance.PlayerTier, playerCurrentRankingData.rank);
 
         PlayerSystem.Instance.AddGems(prizeSetting.gemRewardAmount);
-        List<CrystalData> acquireCrystalDatas = new List<CrystalData>();
+        List<CrystalData> rewardedCrystals = new List<CrystalData>();
 
         // Each crystal is drawn and acquired separately. A zero amount grants none.
         for (int i = 0; i < prizeSetting.crystalRewardAmount; i++)
@@ -376,7 +376,7 @@ public class TournamentClaimOldPopUp : PopUp
             //crystal
             CrystalData crystalData = CrystalManager.Instance.GetRandomNewCrystal();
             CrystalManager.Instance.AcquireCrystal(crystalData);
-            acquireCrystalDatas.Add(crystalData);
+            rewardedCrystals.Add(crystalData);
         }
 
         int totalSkillPointReward = 0;
@@ -413,7 +413,7 @@ public class TournamentClaimOldPopUp : PopUp
 
         // The effect is shown after the pop-up hides, using the same combined skill point total.
         UIManager.Instance.ShowReceiveTournamentRewardEffect(prizeSetting.gemRewardAmount, 50,
-            acquireCrystalDatas, prizeSetting.skillPointRewardAmount + totalSkillPointReward, 0);
+            rewardedCrystals, prizeSetting.skillPointRewardAmount + totalSkillPointReward, 0);
     }
 
     [Header("Leaderboard")]
